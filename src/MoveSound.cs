@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class MoveSound : MonoBehaviour
+{
+    void Start()
+    {
+        
+    }
+
+    void Update()
+    {
+        
+    }
+}
