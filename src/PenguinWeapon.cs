@@ -3,7 +3,7 @@ using UnityEngine;
 
 public class PenguinWeapon : MonoBehaviour
 {
-  public enum Type { Melee, Range };
+  public enum Type { Melee, Range, Hand };
 
   public Type type;
   public int damage;

@@ -1,0 +1,55 @@
+using UnityEngine;
+
+/// <summary>
+/// Player camera: turns with the mouse, pitch held within clampAngle, and follows objectTofollow,
+/// sitting behind it at a distance kept between minDistance and maxDistance. Disabling it freezes
+/// the camera.
+/// </summary>
+public class CameraMovement : MonoBehaviour
+{
+    public Transform objectTofollow;
+    public float followSpeed = 10f;
+    public float clampAngle = 70f;
+    public float minDistance = 3f;
+    public float maxDistance = 3f;
+
+    /// <summary>
+    /// In the car the heading follows the car; in the scope the mouse turns at a quarter speed.
+    /// </summary>
+    public bool carMode;
+    public bool snipeMode;
+
+    private const float Sensitivity = 100f;
+
+    private float rotX;
+    private float rotY;
+    private Vector3 pivot;
+    private float distance;
+
+    void Start()
+    {
+        rotX = transform.localEulerAngles.x > 180f ? transform.localEulerAngles.x - 360f : transform.localEulerAngles.x;
+        rotY = transform.localEulerAngles.y;
+        pivot = objectTofollow.position;
+        distance = Vector3.Distance(transform.position, pivot);
+    }
+
+    void Update()
+    {
+        float speed = snipeMode ? Sensitivity / 4 : Sensitivity;
+        rotX = Mathf.Clamp(rotX - Input.GetAxis("Mouse Y") * speed * Time.deltaTime, -clampAngle, clampAngle);
+        rotY += Input.GetAxis("Mouse X") * speed * Time.deltaTime;
+        if (carMode)
+        {
+            rotY = objectTofollow.eulerAngles.y;
+        }
+        transform.rotation = Quaternion.Euler(rotX, rotY, 0);
+    }
+
+    void LateUpdate()
+    {
+        pivot = Vector3.MoveTowards(pivot, objectTofollow.position, followSpeed * Time.deltaTime);
+        distance = Mathf.Clamp(distance, minDistance, maxDistance);
+        transform.position = pivot - transform.forward * distance;
+    }
+}

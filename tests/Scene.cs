@@ -1,0 +1,36 @@
+using System;
+using System.IO;
+using StandIn;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Base of every test: a fresh engine and save folder, and small builders for scene objects.
+/// </summary>
+public abstract class Scene : IDisposable
+{
+    protected readonly string dataPath = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
+
+    protected Scene()
+    {
+        Host.Reset();
+        Directory.CreateDirectory(dataPath);
+        Host.DataPath = dataPath;
+    }
+
+    public void Dispose()
+    {
+        Host.Reset();
+        Directory.Delete(dataPath, true);
+    }
+
+    /// <summary>An inactive object, so fields can be set before Awake, as a scene does.</summary>
+    protected static GameObject Inactive(string name, string tag = "Untagged")
+    {
+        var go = new GameObject(name) { tag = tag };
+        go.SetActive(false);
+        return go;
+    }
+}
