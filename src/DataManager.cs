@@ -41,7 +41,6 @@ public class DataManager : MonoBehaviour
         // the save record.
         instance._playerData.PlayerItemStacks = itemManager.PlayerItemStacks;
         instance._playerData.PlayerInventory = itemManager.PlayerItemInven;
-        instance._playerData.PlayerMoney = StaticInfoholder.PlayerTransform.GetComponent<PlayerPenguin>().money;
         instance._playerData.PlayerPosition = StaticInfoholder.PlayerTransform.position;
         instance._playerData.PlayerHP = StaticInfoholder.PlayerTransform.GetComponent<PlayerPenguin>().health;
         
