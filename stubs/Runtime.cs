@@ -162,7 +162,9 @@ namespace UnityEngine
                     return JsonValue.Create(b);
                 case Enum e:
                     return JsonValue.Create(Convert.ToInt32(e));
-                case int or float or double or long:
+                case float f:
+                    return JsonValue.Create(f);
+                case int or double or long:
                     return JsonValue.Create(Convert.ToDouble(v));
                 case IList list:
                     var arr = new JsonArray();
