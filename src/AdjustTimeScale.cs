@@ -18,7 +18,7 @@ public class AdjustTimeScale : MonoBehaviour
         {
             if(Time.timeScale < 1f)
             {
-                // Steps of 0.1 up to 1. The down branch stops once below 0.2, so the floor is
+                // Steps of 0.1 up to 1. The down branch stops at 0.15 or below, so the floor is
                 // about 0.1.
                 Time.timeScale += 0.1f;
             }
@@ -34,7 +34,7 @@ public class AdjustTimeScale : MonoBehaviour
         }
         else if (Input.GetAxis("Mouse ScrollWheel") < 0f)
         {
-            if (Time.timeScale >= 0.2f)
+            if (Time.timeScale > 0.15f)
             {
                 Time.timeScale -= 0.1f;
             }
