@@ -37,4 +37,15 @@ public abstract class AfterImageFaderBase : MonoBehaviour
             Destroy(gameObject);
         }
     }
+
+    void OnDestroy()
+    {
+        // The baked meshes and the material copy belong to this image alone, and destroying the
+        // object does not free them.
+        foreach (MeshRenderer r in ChildrenRendererList)
+        {
+            Destroy(r.GetComponent<MeshFilter>().sharedMesh);
+        }
+        Destroy(Data.Mat);
+    }
 }
