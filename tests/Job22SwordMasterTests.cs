@@ -1,0 +1,129 @@
+using StandIn;
+using UnityEngine;
+using Xunit;
+
+public class Job22SwordMasterTests : Scene
+{
+    static GameObject Weapon(PenguinWeapon.Type type, int damage)
+    {
+        var w = Inactive("w", "Weapon");
+        w.AddComponent<BoxCollider>();
+        var pw = w.AddComponent<PenguinWeapon>();
+        pw.type = type;
+        pw.damage = damage;
+        w.SetActive(true);
+        return w;
+    }
+
+    [Fact]
+    public void Job22_SwordMasterBoss()
+    {
+        DataManager.instance = null;
+        SteamManager.instance = null;
+        var p = Inactive("player").AddComponent<PlayerPenguin>();
+        new GameObject("dm").AddComponent<DataManager>().itemManager = Inactive("im").AddComponent<ItemManager>();
+        var h = Inactive("s").AddComponent<StaticInfoholder>();
+        Host.Set(h, "playerCharacterTransform", p.transform);
+        h.gameObject.SetActive(true);
+        new GameObject("steam").AddComponent<SteamManager>();
+        p.transform.position = new Vector3(0, 0, 30);
+        var sky = RenderSettings.skybox = Host.Asset<Material>("day");
+        var smp = Inactive("SMP");
+        var b = smp.AddComponent<SMPboss>();
+        b.enabled = false;
+        smp.AddComponent<SMPSkybox>().skyboxMat = Host.Asset<Material>("night");
+        var anim = b.animation = smp.AddComponent<Animation>();
+        b.AudioSource = smp.AddComponent<AudioSource>();
+        b.AudioClips = new AudioClip[6];
+        b.meleeArea = smp.AddComponent<BoxCollider>();
+        b.dashAttackArea = smp.AddComponent<SphereCollider>();
+        b.trailEffect = smp.AddComponent<TrailRenderer>();
+        smp.AddComponent<SkinnedMeshRenderer>().sharedMesh = new Mesh();
+        b.sande = smp.AddComponent<SkinnedMeshAfterImage>();
+        b.sande.enabled = b.meleeArea.enabled = b.dashAttackArea.enabled = false;
+        b.sande.material = sky;
+        b.fog = Inactive("fog");
+        b.parryEffect = Inactive("parry");
+        var fk = b.FlyingKatanas = smp.AddComponent<FlyingKatanas>();
+        fk.enabled = false;
+        fk.JustPos = new Vector3[5];
+        fk.flySwordPrefab = new GameObject("k").AddComponent<FlyingKatanaROT>().transform;
+        b.returnPoint = new GameObject("home").transform;
+        b.returnPoint.position = new Vector3(100, 0, 0);
+        b.SMP = smp;
+        b.MaxHealth = 100;
+        b.moveSpeed = b.turnSpeed = 5;
+        b.attackRange = 3;
+        var cut = new GameObject("cut").AddComponent<SMPenabler>();
+        cut.SmPboss = b;
+        smp.SetActive(true);
+        Assert.Equal("night", RenderSettings.skybox.name);
+        cut.gameObject.SetActive(false);
+        Host.Frames(15);
+        Assert.True(b.sande.enabled && GameObject.Find("AfterImage") != null && b.transform.position.z > 10);
+        Host.Frames(30);
+        Assert.True(b.meleeArea.enabled && anim.IsPlaying("SwordMasterAttack"));
+        Host.TriggerEnter(smp, Weapon(PenguinWeapon.Type.Range, 10));
+        Assert.Equal(90, b.curHealth);
+        p.transform.position = new Vector3(0, 0, -40);
+        bool fog = false, walk = false;
+        for (int i = 0; i < 900 && GameObject.Find("k(Clone)") == null; i++)
+        {
+            Host.Frames(1);
+            fog |= b.fog.activeSelf && anim.IsPlaying("SwordMasterSpecialAttack");
+            walk |= anim.IsPlaying("SMPwalk");
+        }
+        Assert.True(fog && walk && b.transform.position.z < -30);
+        var shot = Weapon(PenguinWeapon.Type.Range, 10);
+        Host.TriggerEnter(smp, shot);
+        Host.Frames(1);
+        Assert.True(anim.IsPlaying("SMPParry") && b.parryEffect.activeSelf && !Host.Alive(shot));
+        Host.TriggerEnter(smp, Weapon(PenguinWeapon.Type.Melee, 90));
+        Host.Frames(1);
+        Assert.True(anim.IsPlaying("Die") && b.curHealth == 0);
+        Host.Frames(260);
+        Assert.Equal(new Vector3(100, 0, 0), p.transform.position);
+        Assert.True(Host.Achieved("SMPBossBattle") && !smp.activeSelf);
+        Assert.Same(sky, RenderSettings.skybox);
+    }
+
+    [Fact]
+    public void AfterImagesAppearAtIntervalFadeAndStop()
+    {
+        var body = Inactive("body");
+        var arm = new GameObject("arm");
+        arm.transform.SetParent(body.transform);
+        arm.transform.position = Vector3.right;
+        foreach (var o in new[] { body, arm })
+        {
+            o.AddComponent<SkinnedMeshRenderer>().sharedMesh = new Mesh { vertices = new[] { Vector3.up } };
+        }
+        var ai = body.AddComponent<SkinnedMeshAfterImage>();
+        ai.material = Host.Asset<Material>("ghost");
+        ai.interval = 0.125f;
+        ai.data.duration = 0.0625f;
+        body.SetActive(true);
+        void F(int n) => Host.Frames(n, 0.03125f);
+        F(3);
+        Assert.Null(GameObject.Find("AfterImage"));
+        F(1);
+        var a = GameObject.Find("AfterImage");
+        F(1);
+        var parts = a.GetComponentsInChildren<MeshRenderer>();
+        Assert.Equal(2, parts.Length);
+        Assert.Equal(Vector3.right, parts[1].transform.position);
+        Assert.Equal(Vector3.up, parts[1].GetComponent<MeshFilter>().sharedMesh.vertices[0]);
+        Assert.Equal(0.5f, Host.Float(parts[1].material, "_Alpha"));
+        F(1);
+        Assert.Equal(0f, Host.Float(parts[0].material, "_Alpha"));
+        Assert.False(Host.Alive(a));
+        F(1);
+        Assert.False(Host.Alive(parts[0].material) || Host.Alive(parts[1].GetComponent<MeshFilter>().sharedMesh));
+        Assert.Null(GameObject.Find("AfterImage"));
+        F(1);
+        Assert.NotNull(GameObject.Find("AfterImage"));
+        ai.enabled = false;
+        F(20);
+        Assert.Null(GameObject.Find("AfterImage"));
+    }
+}
