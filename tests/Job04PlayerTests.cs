@@ -23,8 +23,7 @@ public class Job04PlayerTests : Scene
         Host.SharedMaterials(go.AddComponent<SkinnedMeshRenderer>(), Host.Asset<Material>("skin"));
         var w = Inactive("Bat");
         w.AddComponent<AudioSource>();
-        var pw = w.AddComponent<PenguinWeapon>();
-        melee = pw.meleeArea = w.AddComponent<BoxCollider>();
+        melee = w.AddComponent<PenguinWeapon>().meleeArea = w.AddComponent<BoxCollider>();
         melee.enabled = false;
         p = go.AddComponent<PlayerPenguin>();
         p.anim = go.AddComponent<Animation>();
@@ -66,9 +65,10 @@ public class Job04PlayerTests : Scene
         bullet.AddComponent<EnemyBullet>().damage = 30;
         Host.TriggerEnter(p.gameObject, bullet);
         Assert.Equal(70, p.health);
-        Assert.Equal(Color.red, p.GetComponent<SkinnedMeshRenderer>().material.color);
+        var skin = p.GetComponent<SkinnedMeshRenderer>();
+        Assert.Equal(Color.red, skin.material.color);
         Host.Frames(15);
-        Assert.Equal(Color.white, p.GetComponent<SkinnedMeshRenderer>().material.color);
+        Assert.Equal(Color.white, skin.material.color);
         Assert.False(Host.Alive(bullet));
         Assert.Empty(Host.Log);
     }

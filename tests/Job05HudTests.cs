@@ -8,8 +8,12 @@ public class Job05HudTests : Scene
 {
     static T Ui<T>(string name) where T : Component, new() => new GameObject(name).AddComponent<T>();
 
-    static TMP_Text Tooltip()
+    GameObject me;
+
+    TMP_Text Tooltip()
     {
+        me = new GameObject("Me") { tag = "GameController" };
+        me.AddComponent<SphereCollider>();
         var text = Ui<TMP_Text>("Tooltip");
         var info = Inactive("Info");
         Host.Set(info.AddComponent<StaticInfoholder>(), "tTextGameObject", text.gameObject);
@@ -22,6 +26,26 @@ public class Job05HudTests : Scene
         var h = Ui<TooltipHolder>(tip);
         h.tooltip = tip;
         return h;
+    }
+
+    static (RectTransform, InventoryPanel) Panel(float wait)
+    {
+        var panel = Inactive("Panel");
+        var rect = panel.AddComponent<RectTransform>();
+        var inv = panel.AddComponent<InventoryPanel>();
+        (inv.visiblePos, inv.waitTime) = (new Vector2(0, 100), wait);
+        panel.SetActive(true);
+        Host.Frames(1);
+        inv.showOnUse();
+        return (rect, inv);
+    }
+
+    static UITimer Timer(float set)
+    {
+        var timer = Inactive("Timer").AddComponent<UITimer>();
+        (timer.timeText, timer.timeSet) = (Ui<TMP_Text>("T"), set);
+        timer.gameObject.SetActive(true);
+        return timer;
     }
 
     [Fact]
@@ -47,13 +71,7 @@ public class Job05HudTests : Scene
         Host.Frames(1);
         Assert.Equal("7", hud.ammoText.text);
 
-        var panel = Inactive("Panel");
-        var rect = panel.AddComponent<RectTransform>();
-        var inv = panel.AddComponent<InventoryPanel>();
-        inv.visiblePos = new Vector2(0, 100);
-        panel.SetActive(true);
-        Host.Frames(1);
-        inv.showOnUse();
+        var (rect, _) = Panel(2);
         Host.Frames(51);
         Assert.True(rect.anchoredPosition.y > 95);
         Host.Frames(100);
@@ -61,17 +79,13 @@ public class Job05HudTests : Scene
         Host.Frames(51);
         Assert.True(rect.anchoredPosition.y < 5);
 
-        var timer = Inactive("Timer").AddComponent<UITimer>();
-        (timer.timeText, timer.timeSet) = (Ui<TMP_Text>("T"), 3);
-        timer.gameObject.SetActive(true);
+        var timer = Timer(3);
         Host.Frames(1);
         Assert.Equal("2", timer.timeText.text);
         Host.Frames(105);
         Assert.False(timer.gameObject.activeSelf);
 
         var text = Tooltip();
-        var me = new GameObject("Me") { tag = "GameController" };
-        me.AddComponent<SphereCollider>();
         var h = Holder("Press E");
         Host.TriggerEnter(h.gameObject, me);
         Assert.True(text.gameObject.activeSelf);
@@ -83,13 +97,7 @@ public class Job05HudTests : Scene
     [Fact]
     public void PanelCalledBackMidFallRisesFromWhereItIs()
     {
-        var panel = Inactive("Panel");
-        var rect = panel.AddComponent<RectTransform>();
-        var inv = panel.AddComponent<InventoryPanel>();
-        (inv.visiblePos, inv.waitTime) = (new Vector2(0, 100), 0);
-        panel.SetActive(true);
-        Host.Frames(1);
-        inv.showOnUse();
+        var (rect, inv) = Panel(0);
         Host.Frames(67);
         float y = rect.anchoredPosition.y;
         inv.showOnUse();
@@ -101,8 +109,6 @@ public class Job05HudTests : Scene
     public void OnlyTheShowingHolderHidesTheTooltipWhenDisabled()
     {
         var text = Tooltip();
-        var me = new GameObject("Me") { tag = "GameController" };
-        me.AddComponent<SphereCollider>();
         var shown = Holder("Shop");
         var other = Holder("Door");
         Host.TriggerEnter(shown.gameObject, me);
@@ -115,9 +121,7 @@ public class Job05HudTests : Scene
     [Fact]
     public void TimerRestartsWhenEnabledAgain()
     {
-        var timer = Inactive("Timer").AddComponent<UITimer>();
-        (timer.timeText, timer.timeSet) = (Ui<TMP_Text>("T"), 5);
-        timer.gameObject.SetActive(true);
+        var timer = Timer(5);
         Host.Frames(110);
         Assert.Equal("2", timer.timeText.text);
         timer.gameObject.SetActive(false);
