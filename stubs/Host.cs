@@ -161,6 +161,7 @@ namespace StandIn
         public static string Shown(TMPro.TMP_Dropdown dropdown) => dropdown.shown;
         public static Vector3? Destination(UnityEngine.AI.NavMeshAgent agent) => agent.destination;
         public static void SharedMaterials(Renderer renderer, params Material[] materials) => renderer.sharedMaterials = materials;
+        public static int Renders(ReflectionProbe probe) => probe.renders;
         public static bool Alive(UnityEngine.Object obj) => obj != null;
     }
 }
