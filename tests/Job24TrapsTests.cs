@@ -70,9 +70,10 @@ public class Job24TrapsTests : Scene
         var sw = Add<ggasiswitch>();
         sw.ironBar = bar.gameObject;
         sw.fallDelay = 1;
-        Host.TriggerEnter(sw.gameObject, player);
+        var s = sw.gameObject;
+        Host.TriggerEnter(s, player);
         Host.Frames(45);
-        Host.TriggerEnter(sw.gameObject, player);
+        Host.TriggerEnter(s, player);
         Assert.True(bar.isKinematic);
         Host.Frames(10);
         Assert.False(bar.isKinematic);
@@ -88,16 +89,17 @@ public class Job24TrapsTests : Scene
         var ground = Add<BoxCollider>().gameObject;
         var area = Add<JumpArea>();
         area.player = pp;
+        var a = area.gameObject;
         pp.isJump = true;
-        Host.TriggerStay(area.gameObject, player);
+        Host.TriggerStay(a, player);
         Assert.True(pp.isJump);
-        Host.TriggerStay(area.gameObject, ground);
+        Host.TriggerStay(a, ground);
         Assert.False(pp.isJump);
-        Host.TriggerExit(area.gameObject, ground);
-        Host.TriggerStay(area.gameObject, ground);
+        Host.TriggerExit(a, ground);
+        Host.TriggerStay(a, ground);
         Assert.True(pp.isJump);
         Host.Frames(36);
-        Host.TriggerStay(area.gameObject, ground);
+        Host.TriggerStay(a, ground);
         Assert.False(pp.isJump);
     }
 }

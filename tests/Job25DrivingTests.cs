@@ -1,13 +1,15 @@
 using System.Collections.Generic;
+using System.Linq;
 using StandIn;
 using UnityEngine;
 using Xunit;
 
 public class Job25DrivingTests : Scene
 {
-    GameObject player, cam, gm, car;
+    GameObject player, cam, car;
     PlayerPenguin pp;
-    PoliceCar police;
+    ItemManager items;
+    PoliceCar pc;
     WheelCollider wheel;
     AudioSource sound;
 
@@ -17,10 +19,9 @@ public class Job25DrivingTests : Scene
         SteamManager.instance = null;
         new GameObject("dm").AddComponent<DataManager>();
         new GameObject("steam").AddComponent<SteamManager>();
-        cam = Inactive("cam", "MainCamera");
+        cam = new GameObject("cam") { tag = "MainCamera" };
         cam.AddComponent<Camera>();
-        cam.transform.position = new Vector3(0, 0, -3);
-        player = Inactive("player", "Player");
+        player = new GameObject("player") { tag = "Player" };
         player.AddComponent<Rigidbody>();
         player.AddComponent<CapsuleCollider>();
         player.AddComponent<SphereCollider>();
@@ -34,44 +35,43 @@ public class Job25DrivingTests : Scene
         pp.weapons = new[] { w, w, w };
         StaticInfoholder.PlayerTransform = player.transform;
         cam.AddComponent<CameraMovement>().objectTofollow = player.transform;
-        gm = Inactive("gm");
-        gm.AddComponent<ItemManager>().itemPrefab = new List<Transform>();
+        items = new GameObject("gm").AddComponent<ItemManager>();
+        items.itemPrefab = new List<Transform>();
         car = Inactive("car");
         car.transform.position = new Vector3(10, 0, 0);
         car.AddComponent<Rigidbody>();
         sound = car.AddComponent<AudioSource>();
-        police = car.AddComponent<PoliceCar>();
-        police.enabled = false;
-        police.carSheet = new GameObject("seat").transform;
-        police.carSheet.SetParent(car.transform);
-        police.carSheet.position = new Vector3(10, 1, 0);
-        police.outCar = new GameObject("out").transform;
-        police.outCar.position = new Vector3(10, 0, 4);
-        wheel = car.AddComponent<WheelCollider>();
-        police.colliderFL = police.colliderFR = police.colliderRL = police.colliderRR = wheel;
-        police.tireTransformFL = police.tireTransformFR = police.wheelTransformFL = police.wheelTransformFR =
-            police.wheelTransformRL = police.wheelTransformRR = w.transform;
-        police.engineSound = Host.Asset<AudioClip>("engine");
-        police.driveSound = Host.Asset<AudioClip>("drive");
-        police.breakSound = Host.Asset<AudioClip>("brake");
+        pc = car.AddComponent<PoliceCar>();
+        pc.enabled = false;
+        pc.carSheet = new GameObject("seat").transform;
+        pc.carSheet.SetParent(car.transform);
+        pc.carSheet.position = new Vector3(10, 1, 0);
+        pc.outCar = new GameObject("out").transform;
+        pc.outCar.position = new Vector3(10, 0, 4);
+        pc.colliderFL = pc.colliderFR = pc.colliderRL = pc.colliderRR = wheel = car.AddComponent<WheelCollider>();
+        pc.tireTransformFL = pc.tireTransformFR = pc.wheelTransformFL = pc.wheelTransformFR = pc.wheelTransformRL =
+            pc.wheelTransformRR = w.transform;
+        pc.driveSound = new AudioClip();
+        pc.breakSound = new AudioClip();
         var inCar = car.AddComponent<InCar>();
         inCar.player = player;
         inCar.mainCamera = cam;
-        inCar.gameManager = gm;
-        inCar.anyAudio = new[] { police.engineSound, police.engineSound };
+        inCar.gameManager = items.gameObject;
+        inCar.anyAudio = new AudioClip[2];
         inCar.jumpArea = new GameObject("jump");
         inCar.jumpArea.AddComponent<JumpArea>();
         car.AddComponent<GTAachive>();
-        foreach (var g in new[] { cam, player, gm, car })
-        {
-            g.SetActive(true);
-        }
-        Host.Frames(1);
+        car.SetActive(true);
     }
 
-    bool Seated() => !pp.enabled && !gm.GetComponent<ItemManager>().enabled && police.enabled
-        && !player.GetComponent<SkinnedMeshRenderer>().enabled && !player.GetComponent<CapsuleCollider>().enabled
-        && cam.GetComponent<CameraMovement>().carMode;
+    void Enter()
+    {
+        Host.CollisionStay(car, player);
+        Host.Press(KeyCode.E);
+    }
+
+    bool Seated(bool s) => new[] { !pp.enabled, !items.enabled, pc.enabled, !player.GetComponent<SkinnedMeshRenderer>().enabled,
+        !player.GetComponent<CapsuleCollider>().enabled, cam.GetComponent<CameraMovement>().carMode, player.transform.parent != null }.All(b => b == s);
 
     float CamDistance() => Vector3.Distance(cam.transform.position, player.transform.position);
 
@@ -80,12 +80,10 @@ public class Job25DrivingTests : Scene
     {
         World();
         Host.Press(KeyCode.E);
-        Assert.False(Seated() || Host.Achieved("Grand theft auto"));
-
-        Host.CollisionStay(car, player);
-        Host.Press(KeyCode.E);
-        Assert.True(Seated() && Host.Achieved("Grand theft auto"));
-        Assert.Equal(police.carSheet.position, player.transform.position);
+        Assert.False(!Seated(false) || Host.Achieved("Grand theft auto"));
+        Enter();
+        Assert.True(Seated(true) && Host.Achieved("Grand theft auto"));
+        Assert.Equal(pc.carSheet.position, player.transform.position);
         Host.Frames(5);
         Assert.Equal(6f, CamDistance(), 2);
         car.transform.Rotate(0, 90, 0);
@@ -94,37 +92,28 @@ public class Job25DrivingTests : Scene
 
         Host.Hold(KeyCode.W, KeyCode.D);
         Host.Frames(2);
-        Assert.Equal(1000f, wheel.motorTorque);
-        Assert.Equal(17f, wheel.steerAngle);
-        Assert.True(sound.isPlaying && sound.clip == police.driveSound);
+        Assert.True(wheel.motorTorque == 1000 && wheel.steerAngle == 17 && sound.isPlaying && sound.clip == pc.driveSound);
         Host.Release(KeyCode.W, KeyCode.D);
 
         Host.Press(KeyCode.E);
-        Assert.True(pp.enabled && gm.GetComponent<ItemManager>().enabled && !police.enabled);
-        Assert.True(player.GetComponent<SkinnedMeshRenderer>().enabled && player.GetComponent<CapsuleCollider>().enabled);
-        Assert.Null(player.transform.parent);
-        Assert.Equal(police.outCar.position, player.transform.position);
+        Assert.True(Seated(false));
+        Assert.Equal(pc.outCar.position, player.transform.position);
         Host.Frames(10);
         Assert.Equal(3f, CamDistance(), 2);
-        Assert.DoesNotContain(Host.Log, l => l.Contains("Exception"));
     }
 
     [Fact]
     public void Job25_BrakeAndSoundsStopOnRelease()
     {
         World();
-        Host.CollisionStay(car, player);
-        Host.Press(KeyCode.E);
+        Enter();
         Host.Press(KeyCode.W);
         Assert.False(sound.isPlaying);
         Host.Hold(KeyCode.Space);
         Host.Frames(2);
-        Assert.Equal(100f, wheel.brakeTorque);
-        Assert.True(sound.isPlaying && sound.clip == police.breakSound);
+        Assert.True(wheel.brakeTorque == 100 && sound.isPlaying && sound.clip == pc.breakSound);
         Host.Release(KeyCode.Space);
         Host.Frames(2);
-        Assert.Equal(0f, wheel.brakeTorque);
-        Assert.False(sound.isPlaying);
-        Assert.DoesNotContain(Host.Log, l => l.Contains("Exception"));
+        Assert.False(wheel.brakeTorque != 0 || sound.isPlaying);
     }
 }

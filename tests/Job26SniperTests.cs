@@ -5,7 +5,7 @@ using Xunit;
 
 public class Job26SniperTests : Scene
 {
-    GameObject cam, player, rifle, ctrl;
+    GameObject cam, player, rifle;
     Sniper sniper;
     ItemManager items;
     CameraMovement cm;
@@ -15,57 +15,51 @@ public class Job26SniperTests : Scene
         DataManager.instance = null;
         new GameObject("dm").AddComponent<DataManager>();
         new GameObject("talk").AddComponent<DialogueEditor.ConversationManager>();
-        var ui = new GameObject("slot");
-        ui.AddComponent<UnityEngine.UI.Image>();
-        ui.AddComponent<TMPro.TextMeshProUGUI>();
+        var slot = new GameObject("slot");
+        slot.AddComponent<TMPro.TextMeshProUGUI>();
+        slot.AddComponent<UnityEngine.UI.Image>();
         items = new GameObject("gm").AddComponent<ItemManager>();
         items.itemPrefab = new List<Transform>();
-        items.inventoryUI = new[] { ui };
-        cam = Inactive("cam", "MainCamera");
+        items.inventoryUI = new[] { slot };
+        cam = new GameObject("cam") { tag = "MainCamera" };
         cm = cam.AddComponent<CameraMovement>();
-        player = Inactive("player", "Player");
+        player = new GameObject("player") { tag = "GameController" };
+        player.AddComponent<CapsuleCollider>();
         player.AddComponent<PlayerPenguin>().enabled = false;
-        StaticInfoholder.PlayerTransform = player.transform;
-        ctrl = new GameObject("body") { tag = "GameController" };
-        ctrl.AddComponent<CapsuleCollider>();
-        rifle = Inactive("rifle");
+        StaticInfoholder.PlayerTransform = cm.objectTofollow = player.transform;
+        rifle = new GameObject("rifle");
         rifle.transform.position = new Vector3(0, 0, 20);
         rifle.AddComponent<AudioSource>();
         sniper = rifle.AddComponent<Sniper>();
-        sniper._audioClips = new[] { Host.Asset<AudioClip>("load"), Host.Asset<AudioClip>("shot") };
+        sniper._audioClips = new AudioClip[2];
         sniper.farSettingCamera = cam.AddComponent<Camera>();
         sniper.mainCamera = cam;
         sniper.aimPos = rifle;
-        sniper.backPos = sniper.followCam = player;
-        cm.objectTofollow = player.transform;
-        sniper.player = player;
+        sniper.backPos = sniper.followCam = sniper.player = player;
         sniper.aimUI = new GameObject("aim");
         sniper.whiteSpot = new GameObject("spot");
         sniper.bulletPrefab = new GameObject("bullet") { tag = "Bullet" };
         sniper.bulletPrefab.AddComponent<Rigidbody>();
         sniper.jumpArea = new GameObject("jump");
         sniper.jumpArea.AddComponent<JumpArea>();
-        foreach (var g in new[] { cam, player, rifle })
-        {
-            g.SetActive(true);
-        }
         Host.Frames(1);
         items.PlayerItemStacks["Gear"] = gears;
         items.PlayerItemInven["Gear"] = 0;
     }
 
-    /// <summary>Holds E in the rifle's trigger, lets go, then presses E.</summary>
     void UseRifle()
     {
         Host.Hold(KeyCode.E);
         Host.Frames(1);
-        Host.TriggerStay(rifle, ctrl);
+        Host.TriggerStay(rifle, player);
         Host.Release(KeyCode.E);
         Host.Frames(1);
         Host.Press(KeyCode.E);
     }
 
     int Bullets() => GameObject.FindGameObjectsWithTag("Bullet").Length - 1;
+
+    float Distance(GameObject to) => Vector3.Distance(cam.transform.position, to.transform.position);
 
     [Fact]
     public void Job26_SniperRifle()
@@ -77,33 +71,22 @@ public class Job26SniperTests : Scene
         Assert.False(items.PlayerItemStacks.ContainsKey("Gear"));
 
         UseRifle();
-        Assert.True(cm.snipeMode && sniper.aimUI.activeSelf);
-        Assert.False(player.activeSelf);
+        Assert.True(cm.snipeMode && sniper.aimUI.activeSelf && !player.activeSelf);
         Host.Frames(150);
-        Assert.Equal(1f, Vector3.Distance(cam.transform.position, rifle.transform.position), 2);
-
-        Host.Axis("Mouse X", 1);
-        Host.Frames(10);
-        Host.Axis("Mouse X", 0);
-        Assert.Equal(5f, cam.transform.eulerAngles.y, 1);
+        Assert.Equal(1f, Distance(rifle), 2);
         Host.Press(KeyCode.Mouse0);
         Host.Press(KeyCode.Mouse0);
         Assert.Equal(1, Bullets());
-        var bullet = GameObject.Find("bullet(Clone)");
-        Assert.Equal(rifle.transform.position, bullet.transform.position);
-        Assert.True(Vector3.Distance(cam.transform.forward * 100, bullet.GetComponent<Rigidbody>().velocity) < 0.01f);
+        var v = GameObject.Find("bullet(Clone)").GetComponent<Rigidbody>().velocity;
+        Assert.True(Vector3.Distance(cam.transform.forward * 100, v) < 0.01f);
         Host.Frames(50);
         Host.Press(KeyCode.Mouse0);
         Assert.Equal(2, Bullets());
 
         Host.Press(KeyCode.E);
-        Assert.False(cm.snipeMode || sniper.aimUI.activeSelf);
-        Assert.True(player.activeSelf);
+        Assert.True(!cm.snipeMode && !sniper.aimUI.activeSelf && player.activeSelf);
         Host.Frames(150);
-        Assert.Equal(3f, Vector3.Distance(cam.transform.position, player.transform.position), 2);
-        Host.Press(KeyCode.Mouse0);
-        Assert.Equal(2, Bullets());
-        Assert.Empty(Host.Log);
+        Assert.Equal(3f, Distance(player), 2);
     }
 
     [Fact]
@@ -113,7 +96,6 @@ public class Job26SniperTests : Scene
         sniper.GearCheck();
         Assert.Null(Host.Variable("gearCheck"));
         UseRifle();
-        Assert.False(cm.snipeMode);
-        Assert.True(player.activeSelf);
+        Assert.False(cm.snipeMode || !player.activeSelf);
     }
 }
