@@ -36,8 +36,8 @@ public class OrcaQuest : MonoBehaviour
    void Start()
     {
         _animation = GetComponent<Animation>();
-        // Without the progression key the orca stays inactive and none of its quest logic runs.
-        if (!DataManager.instance._playerData.ContentsProgression.ContainsKey("Killer whale no Friend whale"))
+        // With the progression key the orca is already rescued, so it stays inactive.
+        if (DataManager.instance._playerData.ContentsProgression.ContainsKey("Killer whale no Friend whale"))
         {
             gameObject.SetActive(false);
         }

@@ -1,0 +1,150 @@
+using System.IO;
+using StandIn;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class Job16OrcaTests : Scene
+{
+    GameObject pc, water, glass;
+    OrcaQuest orca;
+
+    void Build()
+    {
+        OrcaQuest.WaterCut1 = OrcaQuest.WaterCut2 = OrcaQuest.GlassCut = OrcaQuest.RopeIceCut = 0;
+        DataManager.instance = null;
+        SteamManager.instance = null;
+        new GameObject("d").AddComponent<DataManager>();
+        new GameObject("s").AddComponent<SteamManager>();
+        new GameObject("c").AddComponent<DialogueEditor.ConversationManager>();
+        var ui = new GameObject("slot");
+        ui.AddComponent<TMPro.TMP_Text>();
+        ui.AddComponent<Image>();
+        var im = new GameObject("i").AddComponent<ItemManager>();
+        im.itemPrefab = new();
+        im.inventoryUI = new[] { ui };
+        var p = Inactive("p");
+        p.AddComponent<PlayerPenguin>();
+        var s = Inactive("h").AddComponent<StaticInfoholder>();
+        Host.Set(s, "playerCharacterTransform", p.transform);
+        s.gameObject.SetActive(true);
+        pc = new GameObject("pc") { tag = "GameController" };
+        pc.AddComponent<BoxCollider>();
+        var o = Inactive("orca");
+        o.AddComponent<Animation>();
+        orca = o.AddComponent<OrcaQuest>();
+        orca.waterBlock = water = new GameObject("water");
+        orca.colliderBlock = new GameObject("col");
+        orca.glassWall = glass = new GameObject("glass");
+        orca.breakGlassWall = Inactive("broken");
+        o.SetActive(true);
+        Host.Frames(1);
+    }
+
+    GameObject Valve(ValveOnOff.Type color, bool locked = true)
+    {
+        var g = Inactive("valve");
+        g.AddComponent<AudioSource>();
+        var v = g.AddComponent<ValveOnOff>();
+        v.HandleColor = color;
+        v.ValveLock = locked;
+        v.valveHandle = new GameObject("handle");
+        g.SetActive(true);
+        return Turn(g);
+    }
+
+    GameObject Turn(GameObject g)
+    {
+        Host.TriggerStay(g, pc);
+        Host.Press(KeyCode.E);
+        Host.Frames(60);
+        return g;
+    }
+
+    GameObject Valves()
+    {
+        Valve(ValveOnOff.Type.Red);
+        Valve(ValveOnOff.Type.Green);
+        Valve(ValveOnOff.Type.Blue, false);
+        return Valve(ValveOnOff.Type.Black, false);
+    }
+
+    [Fact]
+    public void Job16_OrcaRescue()
+    {
+        Build();
+        Valves();
+        Assert.Equal((2, 2), (OrcaQuest.WaterCut1, OrcaQuest.WaterCut2));
+        orca.OrcaSavingOn();
+        Host.Frames(50);
+        Assert.Equal(-1.48f, water.transform.position.y, 1);
+        Host.CollisionStay(orca.gameObject, new GameObject("floor") { tag = "Floor" });
+        Host.Frames(245);
+        Assert.True(Host.Alive(water));
+        Host.Frames(10);
+        Assert.False(Host.Alive(water) || glass.activeSelf);
+        orca.CheckCut();
+        Assert.Equal(true, Host.Variable("WaterCut"));
+
+        var w = Inactive("cut").AddComponent<WaterOrcaCut>();
+        w.blackPanel = new GameObject("panel").AddComponent<Image>();
+        w.orcaWater = Inactive("orcaWater");
+        w.orcaIce = new GameObject("ice");
+        var r = w.gameObject.AddComponent<IceRope>();
+        r.startPoint = w.orcaIce;
+        r.endPoint = pc;
+        w.gameObject.AddComponent<LineRenderer>();
+        w.gameObject.SetActive(true);
+        var goal = new GameObject("goal") { tag = "GoalDae" };
+        goal.AddComponent<BoxCollider>();
+        Host.TriggerEnter(w.gameObject, goal);
+        pc.transform.position = Vector3.up;
+        Host.Frames(1);
+        Assert.Equal(new[] { Vector3.zero, Vector3.up }, Host.Points(w.GetComponent<LineRenderer>()));
+        Host.Frames(300);
+        Assert.True(w.orcaWater.activeSelf);
+        Assert.False(Host.Alive(w.orcaIce) || Host.Alive(w));
+        Assert.True(Host.Achieved("Killer whale no Friend whale"));
+        Assert.True(File.Exists(Path.Combine(dataPath, "savedData")));
+    }
+
+    [Fact]
+    public void WaterStaysUnlessBothCountersAtTwoAndSavingOn()
+    {
+        Build();
+        var black = Valves();
+        Host.Frames(50);
+        Turn(black);
+        Assert.Equal(1, OrcaQuest.WaterCut1);
+        orca.OrcaSavingOn();
+        Host.Frames(50);
+        Assert.Equal(0f, water.transform.position.y);
+    }
+
+    [Fact]
+    public void CutFlagsAndIcePlateReachTheDialogue()
+    {
+        Build();
+        OrcaQuest.GlassCut = 1;
+        Turn(new GameObject("plate").AddComponent<IcePlae>().gameObject);
+        var plate = Turn(new GameObject("plate").AddComponent<IcePlae>().gameObject);
+        Assert.False(Host.Alive(plate));
+        orca.CheckCut();
+        Assert.Equal((true, true, null), (Host.Variable("GlassCut"), Host.Variable("IceCut"), Host.Variable("WaterCut")));
+        var q = new GameObject("q").AddComponent<OrcaQuestIce>();
+        q.orcaQuest = orca;
+        q.icePlate = Inactive("icePlate");
+        var im = DataManager.instance.itemManager;
+        im.PlayerItemInven["IceCube"] = 0;
+        im.PlayerItemStacks["IceCube"] = 19;
+        q.QuestStart();
+        q.CheckQuest();
+        Assert.Equal((true, true, null), (Host.Variable("IcePlate"), Host.Variable("IcePlateOn"), Host.Variable("IceCubeCheck")));
+        im.ItemStackChange("IceCube", 1);
+        q.CheckQuest();
+        Assert.Equal(true, Host.Variable("IceCubeCheck"));
+        q.EndQuest();
+        Assert.True(q.icePlate.activeSelf);
+        Assert.False(im.PlayerItemStacks.ContainsKey("IceCube"));
+    }
+}
