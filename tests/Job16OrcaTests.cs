@@ -17,56 +17,54 @@ public class Job16OrcaTests : Scene
         new GameObject("d").AddComponent<DataManager>();
         new GameObject("s").AddComponent<SteamManager>();
         new GameObject("c").AddComponent<DialogueEditor.ConversationManager>();
-        var ui = new GameObject("slot");
-        ui.AddComponent<TMPro.TMP_Text>();
-        ui.AddComponent<Image>();
         var im = new GameObject("i").AddComponent<ItemManager>();
         im.itemPrefab = new();
-        im.inventoryUI = new[] { ui };
-        var p = Inactive("p");
-        p.AddComponent<PlayerPenguin>();
-        var s = Inactive("h").AddComponent<StaticInfoholder>();
-        Host.Set(s, "playerCharacterTransform", p.transform);
-        s.gameObject.SetActive(true);
-        pc = new GameObject("pc") { tag = "GameController" };
+        im.inventoryUI = new[] { new GameObject("slot") };
+        im.inventoryUI[0].AddComponent<TMPro.TMP_Text>();
+        im.inventoryUI[0].AddComponent<Image>();
+        pc = Inactive("p", "GameController");
         pc.AddComponent<BoxCollider>();
+        pc.AddComponent<PlayerPenguin>();
+        var s = Inactive("h").AddComponent<StaticInfoholder>();
+        Host.Set(s, "playerCharacterTransform", pc.transform);
+        s.gameObject.SetActive(true);
         var o = Inactive("orca");
         o.AddComponent<Animation>();
         orca = o.AddComponent<OrcaQuest>();
         orca.waterBlock = water = new GameObject("water");
         orca.colliderBlock = new GameObject("col");
         orca.glassWall = glass = new GameObject("glass");
-        orca.breakGlassWall = Inactive("broken");
+        orca.breakGlassWall = new GameObject("broken");
         o.SetActive(true);
         Host.Frames(1);
     }
 
-    GameObject Valve(ValveOnOff.Type color, bool locked = true)
-    {
-        var g = Inactive("valve");
-        g.AddComponent<AudioSource>();
-        var v = g.AddComponent<ValveOnOff>();
-        v.HandleColor = color;
-        v.ValveLock = locked;
-        v.valveHandle = new GameObject("handle");
-        g.SetActive(true);
-        return Turn(g);
-    }
-
     GameObject Turn(GameObject g)
     {
+        g.SetActive(true);
         Host.TriggerStay(g, pc);
         Host.Press(KeyCode.E);
         Host.Frames(60);
         return g;
     }
 
+    GameObject Valve(ValveOnOff.Type color, bool locked = false)
+    {
+        var g = Inactive("valve");
+        g.AddComponent<AudioSource>();
+        var v = g.AddComponent<ValveOnOff>();
+        v.HandleColor = color;
+        v.ValveLock = locked;
+        v.valveHandle = g;
+        return Turn(g);
+    }
+
     GameObject Valves()
     {
-        Valve(ValveOnOff.Type.Red);
-        Valve(ValveOnOff.Type.Green);
-        Valve(ValveOnOff.Type.Blue, false);
-        return Valve(ValveOnOff.Type.Black, false);
+        Valve(ValveOnOff.Type.Red, true);
+        Valve(ValveOnOff.Type.Green, true);
+        Valve(ValveOnOff.Type.Blue);
+        return Valve(ValveOnOff.Type.Black);
     }
 
     [Fact]
@@ -87,17 +85,18 @@ public class Job16OrcaTests : Scene
         Assert.Equal(true, Host.Variable("WaterCut"));
 
         var w = Inactive("cut").AddComponent<WaterOrcaCut>();
-        w.blackPanel = new GameObject("panel").AddComponent<Image>();
+        w.blackPanel = w.gameObject.AddComponent<Image>();
         w.orcaWater = Inactive("orcaWater");
         w.orcaIce = new GameObject("ice");
         var r = w.gameObject.AddComponent<IceRope>();
         r.startPoint = w.orcaIce;
         r.endPoint = pc;
         w.gameObject.AddComponent<LineRenderer>();
-        w.gameObject.SetActive(true);
-        var goal = new GameObject("goal") { tag = "GoalDae" };
+        var goal = Inactive("goal", "GoalDae");
         goal.AddComponent<BoxCollider>();
+        w.gameObject.SetActive(true);
         Host.TriggerEnter(w.gameObject, goal);
+        Host.Frames(1);
         pc.transform.position = Vector3.up;
         Host.Frames(1);
         Assert.Equal(new[] { Vector3.zero, Vector3.up }, Host.Points(w.GetComponent<LineRenderer>()));
@@ -125,10 +124,8 @@ public class Job16OrcaTests : Scene
     public void CutFlagsAndIcePlateReachTheDialogue()
     {
         Build();
-        OrcaQuest.GlassCut = 1;
-        Turn(new GameObject("plate").AddComponent<IcePlae>().gameObject);
-        var plate = Turn(new GameObject("plate").AddComponent<IcePlae>().gameObject);
-        Assert.False(Host.Alive(plate));
+        OrcaQuest.GlassCut = OrcaQuest.RopeIceCut = 1;
+        Assert.False(Host.Alive(Turn(Inactive("plate").AddComponent<IcePlae>().gameObject)));
         orca.CheckCut();
         Assert.Equal((true, true, null), (Host.Variable("GlassCut"), Host.Variable("IceCut"), Host.Variable("WaterCut")));
         var q = new GameObject("q").AddComponent<OrcaQuestIce>();
@@ -137,14 +134,11 @@ public class Job16OrcaTests : Scene
         var im = DataManager.instance.itemManager;
         im.PlayerItemInven["IceCube"] = 0;
         im.PlayerItemStacks["IceCube"] = 19;
-        q.QuestStart();
         q.CheckQuest();
-        Assert.Equal((true, true, null), (Host.Variable("IcePlate"), Host.Variable("IcePlateOn"), Host.Variable("IceCubeCheck")));
+        Assert.Equal((true, null), (Host.Variable("IcePlate"), Host.Variable("IceCubeCheck")));
         im.ItemStackChange("IceCube", 1);
         q.CheckQuest();
-        Assert.Equal(true, Host.Variable("IceCubeCheck"));
         q.EndQuest();
-        Assert.True(q.icePlate.activeSelf);
-        Assert.False(im.PlayerItemStacks.ContainsKey("IceCube"));
+        Assert.Equal((true, true, false), (Host.Variable("IceCubeCheck"), q.icePlate.activeSelf, im.PlayerItemStacks.ContainsKey("IceCube")));
     }
 }

@@ -1,0 +1,138 @@
+using System.IO;
+using System.Linq;
+using StandIn;
+using UnityEngine;
+using Xunit;
+
+public class Job17IceAtelierTests : Scene
+{
+    PlayerData pd;
+    ItemManager im;
+    IceAtelierPenguin a;
+    GameObject[] pw, fw, hw;
+    GameObject pos, hat;
+
+    static GameObject[] W() => Enumerable.Range(0, 5).Select(i => Inactive("w")).ToArray();
+
+    void Build()
+    {
+        DataManager.instance = null;
+        SteamManager.instance = null;
+        pd = new GameObject("d").AddComponent<DataManager>()._playerData;
+        new GameObject("s").AddComponent<SteamManager>();
+        new GameObject("c").AddComponent<DialogueEditor.ConversationManager>();
+        im = new GameObject("i").AddComponent<ItemManager>();
+        im.itemPrefab = new();
+        im.inventoryUI = W();
+        foreach (var ui in im.inventoryUI)
+        {
+            ui.AddComponent<TMPro.TMP_Text>();
+            ui.AddComponent<UnityEngine.UI.Image>();
+        }
+        var p = Inactive("p");
+        p.AddComponent<PlayerPenguin>();
+        var s = Inactive("h").AddComponent<StaticInfoholder>();
+        Host.Set(s, "playerCharacterTransform", p.transform);
+        s.gameObject.SetActive(true);
+        Host.Frames(1);
+        Atelier();
+    }
+
+    void Atelier()
+    {
+        var go = Inactive("atelier");
+        a = go.AddComponent<IceAtelierPenguin>();
+        var cube = new GameObject("cube");
+        cube.transform.parent = go.transform;
+        Host.Set(a, "IceCubePrefab", cube.transform);
+        Host.Set(a, "PenguinWorkers", pw = W());
+        Host.Set(a, "FoxWorkers", fw = W());
+        Host.Set(a, "HumanWorkers", hw = W());
+        Host.Set(a, "IceHat", hat = new GameObject("hat"));
+        Host.Set(a, "IcePos", pos = new GameObject("pos"));
+        go.SetActive(true);
+        Host.Frames(1);
+    }
+
+    void Give(string item, int n)
+    {
+        im.PlayerItemInven[item] = im.PlayerItemInven.Count;
+        im.PlayerItemStacks[item] = n;
+    }
+
+    int Cubes()
+    {
+        Host.Frames(60, 1f);
+        a.IceJungsan();
+        Host.Frames(20);
+        return pos.GetComponentsInChildren<Transform>().Length - 1;
+    }
+
+    [Fact]
+    public void Job17_IceAtelier()
+    {
+        Build();
+        Give("PenguinContract", 2);
+        Give("FoxContract", 1);
+        a.Employee();
+        Assert.Equal(new[] { true, true, false, true }, new[] { pw[0], pw[1], pw[2], fw[0] }.Select(w => w.activeSelf));
+        Assert.False(im.PlayerItemStacks.ContainsKey("PenguinContract"));
+        a.CheckIceAtelier();
+        Assert.Equal(1, Host.Variable("Employee"));
+        Assert.Equal(3, Cubes());
+        a.AtelierUpgrade();
+        Assert.Equal(7, Cubes());
+        Give("IceCube", 7);
+        a.PurchaseIce();
+        Assert.Equal(350, pd.PlayerMoney);
+        Assert.False(im.PlayerItemStacks.ContainsKey("IceCube"));
+    }
+
+    [Fact]
+    public void IdleWithoutWorkersAndBackAtWorkAfterReload()
+    {
+        Build();
+        Assert.Equal(0, Cubes());
+        pd.ContentsProgression["TotalEmployee"] = 2;
+        pd.ContentsProgression["HumanContracted"] = 2;
+        pd.HaveClothes["IceHat"] = true;
+        Atelier();
+        Assert.True(hw[1].activeSelf && !hw[2].activeSelf && !pw[0].activeSelf && !hat.activeSelf);
+    }
+
+    [Fact]
+    public void HatAndGearQuest()
+    {
+        Build();
+        a.GiveIceHat();
+        Assert.False(hat.activeSelf);
+        Give("Gear", 5);
+        a.CheckGear();
+        Assert.Equal(5, Host.Variable("Gear"));
+        pd.NPCConvProgression["IceAtelierPenguin"] = 0;
+        a.GearQuest(2);
+        Assert.False(Host.Achieved("IceAtelier"));
+        pd.NPCConvProgression["IceAtelierPenguin"] = 1;
+        a.GearQuest(3);
+        Assert.False(im.PlayerItemStacks.ContainsKey("Gear"));
+        Assert.True(Host.Achieved("IceAtelier") && pd.HaveClothes["IceHat"]);
+    }
+
+    [Fact]
+    public void FifteenWorkersUnlockTheAchievementOnce()
+    {
+        Build();
+        Give("PenguinContract", 5);
+        Give("FoxContract", 5);
+        Give("HumanContract", 4);
+        a.Employee();
+        Assert.False(Host.Achieved("TotalEmployee"));
+        Give("HumanContract", 1);
+        a.Employee();
+        Assert.True(Host.Achieved("TotalEmployee") && hw[4].activeSelf);
+        var save = Path.Combine(dataPath, "savedData");
+        File.Delete(save);
+        a.Employee();
+        Assert.False(File.Exists(save));
+    }
+}
