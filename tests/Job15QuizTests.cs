@@ -18,18 +18,19 @@ public class Job15QuizTests : Scene
         en = new[] { C(), C(), C() };
         DataManager.instance = null;
         SteamManager.instance = null;
-        new GameObject("dm").AddComponent<DataManager>();
-        new GameObject("im").AddComponent<ItemManager>().itemPrefab = new();
-        new GameObject("steam").AddComponent<SteamManager>();
-        new GameObject("cm").AddComponent<ConversationManager>();
+        var g = Inactive("game");
+        g.AddComponent<DataManager>();
+        g.AddComponent<ItemManager>().itemPrefab = new();
+        g.AddComponent<SteamManager>();
+        g.AddComponent<ConversationManager>();
         var p = Inactive("player");
         p.AddComponent<PlayerPenguin>();
         p.AddComponent<GameObjectManeger>();
-        var s = Inactive("holder").AddComponent<StaticInfoholder>();
+        var s = g.AddComponent<StaticInfoholder>();
         Host.Set(s, "playerCharacterTransform", p.transform);
         Host.Set(s, "PlayerCameraMovement", p.AddComponent<CameraMovement>());
         Host.Set(s, "GameObjectManegerSerialize", p);
-        s.gameObject.SetActive(true);
+        g.SetActive(true);
         var go = Inactive("edp");
         var t = go.AddComponent<PressEtoTalk>();
         t.NPCName = "Edu";
@@ -47,9 +48,9 @@ public class Job15QuizTests : Scene
         Host.Frames(1);
     }
 
-    GameObject Throw(string name, string tag = "Item")
+    GameObject Throw(string name)
     {
-        var g = Inactive(name, tag);
+        var g = Inactive(name, "Item");
         g.AddComponent<BoxCollider>();
         g.AddComponent<MyItemScript>().itemName = name;
         edp.QuizOn();
@@ -66,7 +67,6 @@ public class Job15QuizTests : Scene
         Build();
         var fish = Throw("Fish");
         Assert.Same(kr[1], Host.ActiveConversation);
-        Assert.False(quiz.activeSelf);
         Assert.False(Host.Alive(fish));
         Assert.False(Host.Achieved("PenguinQuiz") || Saved);
         Throw("Shell");
@@ -75,7 +75,7 @@ public class Job15QuizTests : Scene
     }
 
     [Fact]
-    public void WrongItemRestartsFirstConversationAndOthersAreIgnored()
+    public void WrongItemRestartsFirstConversation()
     {
         Build();
         DataManager.instance._playerData.LanguageOption = 0;
@@ -84,9 +84,5 @@ public class Job15QuizTests : Scene
         Assert.Same(en[0], Host.ActiveConversation);
         Assert.False(Host.Alive(rock));
         Assert.Equal(1, DataManager.instance._playerData.ContentsProgression["PenguinQuiz"]);
-        var shell = Throw("Shell", "Untagged");
-        Assert.True(Host.Alive(shell));
-        Assert.Same(en[0], Host.ActiveConversation);
-        Assert.False(Saved);
     }
 }

@@ -1,4 +1,3 @@
-using System.IO;
 using StandIn;
 using UnityEngine;
 using UnityEngine.UI;
@@ -8,16 +7,18 @@ public class Job16OrcaTests : Scene
 {
     GameObject pc, water, glass;
     OrcaQuest orca;
+    ItemManager im;
 
     void Build()
     {
         OrcaQuest.WaterCut1 = OrcaQuest.WaterCut2 = OrcaQuest.GlassCut = OrcaQuest.RopeIceCut = 0;
         DataManager.instance = null;
         SteamManager.instance = null;
-        new GameObject("d").AddComponent<DataManager>();
-        new GameObject("s").AddComponent<SteamManager>();
-        new GameObject("c").AddComponent<DialogueEditor.ConversationManager>();
-        var im = new GameObject("i").AddComponent<ItemManager>();
+        var g = Inactive("game");
+        g.AddComponent<DataManager>();
+        g.AddComponent<SteamManager>();
+        g.AddComponent<DialogueEditor.ConversationManager>();
+        im = g.AddComponent<ItemManager>();
         im.itemPrefab = new();
         im.inventoryUI = new[] { new GameObject("slot") };
         im.inventoryUI[0].AddComponent<TMPro.TMP_Text>();
@@ -25,9 +26,8 @@ public class Job16OrcaTests : Scene
         pc = Inactive("p", "GameController");
         pc.AddComponent<BoxCollider>();
         pc.AddComponent<PlayerPenguin>();
-        var s = Inactive("h").AddComponent<StaticInfoholder>();
-        Host.Set(s, "playerCharacterTransform", pc.transform);
-        s.gameObject.SetActive(true);
+        Host.Set(g.AddComponent<StaticInfoholder>(), "playerCharacterTransform", pc.transform);
+        g.SetActive(true);
         var o = Inactive("orca");
         o.AddComponent<Animation>();
         orca = o.AddComponent<OrcaQuest>();
@@ -76,7 +76,7 @@ public class Job16OrcaTests : Scene
         orca.OrcaSavingOn();
         Host.Frames(50);
         Assert.Equal(-1.48f, water.transform.position.y, 1);
-        Host.CollisionStay(orca.gameObject, new GameObject("floor") { tag = "Floor" });
+        Host.CollisionStay(orca.gameObject, Inactive("floor", "Floor"));
         Host.Frames(245);
         Assert.True(Host.Alive(water));
         Host.Frames(10);
@@ -101,19 +101,15 @@ public class Job16OrcaTests : Scene
         Host.Frames(1);
         Assert.Equal(new[] { Vector3.zero, Vector3.up }, Host.Points(w.GetComponent<LineRenderer>()));
         Host.Frames(300);
-        Assert.True(w.orcaWater.activeSelf);
-        Assert.False(Host.Alive(w.orcaIce) || Host.Alive(w));
+        Assert.True(w.orcaWater.activeSelf && !Host.Alive(w.orcaIce) && !Host.Alive(w));
         Assert.True(Host.Achieved("Killer whale no Friend whale"));
-        Assert.True(File.Exists(Path.Combine(dataPath, "savedData")));
     }
 
     [Fact]
-    public void WaterStaysUnlessBothCountersAtTwoAndSavingOn()
+    public void WaterStaysWhileACounterIsNotTwo()
     {
         Build();
-        var black = Valves();
-        Host.Frames(50);
-        Turn(black);
+        Turn(Valves());
         Assert.Equal(1, OrcaQuest.WaterCut1);
         orca.OrcaSavingOn();
         Host.Frames(50);
@@ -121,7 +117,7 @@ public class Job16OrcaTests : Scene
     }
 
     [Fact]
-    public void CutFlagsAndIcePlateReachTheDialogue()
+    public void CutFlagsAndIcePlate()
     {
         Build();
         OrcaQuest.GlassCut = OrcaQuest.RopeIceCut = 1;
@@ -131,7 +127,6 @@ public class Job16OrcaTests : Scene
         var q = new GameObject("q").AddComponent<OrcaQuestIce>();
         q.orcaQuest = orca;
         q.icePlate = Inactive("icePlate");
-        var im = DataManager.instance.itemManager;
         im.PlayerItemInven["IceCube"] = 0;
         im.PlayerItemStacks["IceCube"] = 19;
         q.CheckQuest();

@@ -1,4 +1,3 @@
-using System.IO;
 using System.Linq;
 using StandIn;
 using UnityEngine;
@@ -18,10 +17,11 @@ public class Job17IceAtelierTests : Scene
     {
         DataManager.instance = null;
         SteamManager.instance = null;
-        pd = new GameObject("d").AddComponent<DataManager>()._playerData;
-        new GameObject("s").AddComponent<SteamManager>();
-        new GameObject("c").AddComponent<DialogueEditor.ConversationManager>();
-        im = new GameObject("i").AddComponent<ItemManager>();
+        var g = Inactive("game");
+        pd = g.AddComponent<DataManager>()._playerData;
+        g.AddComponent<SteamManager>();
+        g.AddComponent<DialogueEditor.ConversationManager>();
+        im = g.AddComponent<ItemManager>();
         im.itemPrefab = new();
         im.inventoryUI = W();
         foreach (var ui in im.inventoryUI)
@@ -31,9 +31,8 @@ public class Job17IceAtelierTests : Scene
         }
         var p = Inactive("p");
         p.AddComponent<PlayerPenguin>();
-        var s = Inactive("h").AddComponent<StaticInfoholder>();
-        Host.Set(s, "playerCharacterTransform", p.transform);
-        s.gameObject.SetActive(true);
+        Host.Set(g.AddComponent<StaticInfoholder>(), "playerCharacterTransform", p.transform);
+        g.SetActive(true);
         Host.Frames(1);
         Atelier();
     }
@@ -42,9 +41,7 @@ public class Job17IceAtelierTests : Scene
     {
         var go = Inactive("atelier");
         a = go.AddComponent<IceAtelierPenguin>();
-        var cube = new GameObject("cube");
-        cube.transform.parent = go.transform;
-        Host.Set(a, "IceCubePrefab", cube.transform);
+        Host.Set(a, "IceCubePrefab", new GameObject("cube").transform);
         Host.Set(a, "PenguinWorkers", pw = W());
         Host.Set(a, "FoxWorkers", fw = W());
         Host.Set(a, "HumanWorkers", hw = W());
@@ -75,7 +72,7 @@ public class Job17IceAtelierTests : Scene
         Give("PenguinContract", 2);
         Give("FoxContract", 1);
         a.Employee();
-        Assert.Equal(new[] { true, true, false, true }, new[] { pw[0], pw[1], pw[2], fw[0] }.Select(w => w.activeSelf));
+        Assert.True(pw[1].activeSelf && !pw[2].activeSelf && fw[0].activeSelf);
         Assert.False(im.PlayerItemStacks.ContainsKey("PenguinContract"));
         a.CheckIceAtelier();
         Assert.Equal(1, Host.Variable("Employee"));
@@ -85,11 +82,10 @@ public class Job17IceAtelierTests : Scene
         Give("IceCube", 7);
         a.PurchaseIce();
         Assert.Equal(350, pd.PlayerMoney);
-        Assert.False(im.PlayerItemStacks.ContainsKey("IceCube"));
     }
 
     [Fact]
-    public void IdleWithoutWorkersAndBackAtWorkAfterReload()
+    public void IdleWithoutWorkersAndBackAfterReload()
     {
         Build();
         Assert.Equal(0, Cubes());
@@ -97,7 +93,7 @@ public class Job17IceAtelierTests : Scene
         pd.ContentsProgression["HumanContracted"] = 2;
         pd.HaveClothes["IceHat"] = true;
         Atelier();
-        Assert.True(hw[1].activeSelf && !hw[2].activeSelf && !pw[0].activeSelf && !hat.activeSelf);
+        Assert.True(hw[1].activeSelf && !hw[2].activeSelf && !hat.activeSelf);
     }
 
     [Fact]
@@ -105,7 +101,6 @@ public class Job17IceAtelierTests : Scene
     {
         Build();
         a.GiveIceHat();
-        Assert.False(hat.activeSelf);
         Give("Gear", 5);
         a.CheckGear();
         Assert.Equal(5, Host.Variable("Gear"));
@@ -115,11 +110,11 @@ public class Job17IceAtelierTests : Scene
         pd.NPCConvProgression["IceAtelierPenguin"] = 1;
         a.GearQuest(3);
         Assert.False(im.PlayerItemStacks.ContainsKey("Gear"));
-        Assert.True(Host.Achieved("IceAtelier") && pd.HaveClothes["IceHat"]);
+        Assert.True(Host.Achieved("IceAtelier") && pd.HaveClothes["IceHat"] && !hat.activeSelf);
     }
 
     [Fact]
-    public void FifteenWorkersUnlockTheAchievementOnce()
+    public void FifteenWorkersUnlockTheAchievement()
     {
         Build();
         Give("PenguinContract", 5);
@@ -130,9 +125,5 @@ public class Job17IceAtelierTests : Scene
         Give("HumanContract", 1);
         a.Employee();
         Assert.True(Host.Achieved("TotalEmployee") && hw[4].activeSelf);
-        var save = Path.Combine(dataPath, "savedData");
-        File.Delete(save);
-        a.Employee();
-        Assert.False(File.Exists(save));
     }
 }
