@@ -1,0 +1,120 @@
+using StandIn;
+using TMPro;
+using UnityEngine;
+using Xunit;
+
+public class Job14ArenaTests : Scene
+{
+    TogijangNpc npc;
+    PlayerData pd;
+    GameObject player, lib, bullet;
+
+    T Pre<T>() where T : Component, new()
+    {
+        var g = new GameObject("prefab");
+        g.transform.parent = lib.transform;
+        g.AddComponent<Rigidbody>();
+        g.AddComponent<Animator>();
+        g.AddComponent<Animation>();
+        return g.AddComponent<T>();
+    }
+
+    void Build()
+    {
+        TogijangNpc.team1Win = TogijangNpc.team2Win = TogijangNpc.resetTriger = false;
+        DataManager.instance = null;
+        SteamManager.instance = null;
+        var g = Inactive("game");
+        pd = g.AddComponent<DataManager>()._playerData;
+        pd.PlayerMoney = 1000;
+        g.AddComponent<ItemManager>().itemPrefab = new();
+        g.AddComponent<SteamManager>();
+        player = Inactive("p");
+        player.AddComponent<PlayerPenguin>();
+        var s = g.AddComponent<StaticInfoholder>();
+        Host.Set(s, "playerCharacterTransform", player.transform);
+        Host.Set(s, "PlayerCameraMovement", player.AddComponent<CameraMovement>());
+        g.SetActive(true);
+        lib = Inactive("lib");
+        var f = Pre<EnemyTogijang>();
+        var pg = Pre<EnemyTogijangPeguin>();
+        var hc = Pre<EnemyTogijangHelicop>();
+        f.curHealth = pg.curHealth = hc.curHealth = 100;
+        hc.dieBoom = new GameObject("boom");
+        var m = Pre<Animation>().gameObject;
+        var a = f.gameObject;
+        var go = Inactive("npc");
+        npc = go.AddComponent<TogijangNpc>();
+        npc.player = player;
+        npc.mannequin = new[] { m, m, m, m, m, m };
+        npc.figther = new[] { a, a, a, a, pg.gameObject, hc.gameObject };
+        npc.oneManequinFloor = npc.twoManequinFloor = npc.oneFighterFloor = npc.endPosition = lib.transform;
+        npc.twoFighterFloor = npc.grandstand = new GameObject("b").transform;
+        npc.grandstand.position = Vector3.right * 50;
+        npc.QB1Text = go.AddComponent<TMP_Text>();
+        npc.prodictMoney = go.AddComponent<TMP_Text>();
+        npc.QB2Text = npc.QBF1Text = npc.QBF2Text = npc.BetName = npc.BetBenefit = go.AddComponent<TMP_Text>();
+        npc.inputMoney = go.AddComponent<TMP_InputField>();
+        npc.winParticle = new[] { npc.team2WinText = new GameObject("fx") };
+        npc.team1WinText = new GameObject("t1");
+        npc.Betting = new GameObject("bet");
+        npc.noMoney = Inactive("no");
+        npc.togiWall = Inactive("wall");
+        npc.achiveArena = 9;
+        go.SetActive(true);
+        bullet = Inactive("bullet", "EnemyBullet");
+        bullet.AddComponent<BoxCollider>();
+        bullet.AddComponent<EnemyBullet>().damage = 5000;
+        Host.Frames(55);
+    }
+
+    int Bet(string stake)
+    {
+        npc.inputMoney.text = stake;
+        npc.InputValueChange();
+        npc.OnClickBetting();
+        return pd.PlayerMoney;
+    }
+
+    void Fight()
+    {
+        Host.Frames(150);
+        Host.TriggerEnter(TogijangNpc.twoFighter, bullet);
+        Host.Frames(250);
+    }
+
+    [Fact]
+    public void Job14_ArenaBetting()
+    {
+        Build();
+        var anim = new GameObject("guest").AddComponent<Animator>();
+        anim.gameObject.AddComponent<TogijangGuest>();
+        float odds = float.Parse(npc.QB1Text.text);
+        Assert.InRange(odds, 1.1f, 4.01f);
+        npc.BettingTeam1();
+        Assert.Equal(900, Bet("100"));
+        Assert.Equal((50f, true), (player.transform.position.x, npc.togiWall.activeSelf));
+        Fight();
+        Assert.Equal((17, 18), (TogijangNpc.oneFighter.layer, TogijangNpc.twoFighter.layer));
+        Assert.Contains(new[] { "isDance1", "isDance2", "isSad" }, n => Host.Param(anim, n) != null);
+        Assert.Equal(900 + (int)(100 * (double)odds), pd.PlayerMoney);
+        Assert.True(npc.team1WinText.activeSelf && Host.Achieved("Best gambler"));
+    }
+
+    [Fact]
+    public void BadBetsAreRefusedAndALostBetPaysNothing()
+    {
+        Build();
+        foreach (var stake in new[] { "1001", "0", "-5" })
+        {
+            npc.BettingTeam2();
+            Assert.Equal(1000, Bet(stake));
+            Assert.True(npc.noMoney.activeSelf && !npc.togiWall.activeSelf);
+        }
+        npc.BettingTeam2();
+        Bet("100");
+        Fight();
+        Assert.Equal(900, pd.PlayerMoney);
+        Assert.False(Host.Achieved("Best gambler"));
+    }
+}
