@@ -21,24 +21,22 @@ public class CameraMovement : MonoBehaviour
 
     private const float Sensitivity = 100f;
 
-    private float rotX;
-    private float rotY;
     private Vector3 pivot;
     private float distance;
 
     void Start()
     {
-        rotX = transform.localEulerAngles.x > 180f ? transform.localEulerAngles.x - 360f : transform.localEulerAngles.x;
-        rotY = transform.localEulerAngles.y;
         pivot = objectTofollow.position;
         distance = Vector3.Distance(transform.position, pivot);
     }
 
     void Update()
     {
+        // The angles are read back each frame, so a rotation set by another script is kept.
         float speed = snipeMode ? Sensitivity / 4 : Sensitivity;
-        rotX = Mathf.Clamp(rotX - Input.GetAxis("Mouse Y") * speed * Time.deltaTime, -clampAngle, clampAngle);
-        rotY += Input.GetAxis("Mouse X") * speed * Time.deltaTime;
+        float pitch = transform.eulerAngles.x > 180f ? transform.eulerAngles.x - 360f : transform.eulerAngles.x;
+        float rotX = Mathf.Clamp(pitch - Input.GetAxis("Mouse Y") * speed * Time.deltaTime, -clampAngle, clampAngle);
+        float rotY = transform.eulerAngles.y + Input.GetAxis("Mouse X") * speed * Time.deltaTime;
         if (carMode)
         {
             rotY = objectTofollow.eulerAngles.y;

@@ -31,6 +31,7 @@ namespace UnityEngine
             foreach (var go in objects.ToList())
             {
                 go.destroyed = true;
+                go.components.ForEach(c => c.destroyed = true);
             }
             objects.Clear();
             coroutines.Clear();
