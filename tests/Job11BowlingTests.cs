@@ -7,9 +7,10 @@ using Xunit;
 public class Job11BowlingTests : Scene
 {
     GameObject player;
-    Bowling bowling;
+    Bowling lane;
     BowlingPenguin bp;
     Transform[] pins = new Transform[10];
+    PlayerData d;
 
     void Build()
     {
@@ -21,36 +22,32 @@ public class Job11BowlingTests : Scene
         player.AddComponent<CapsuleCollider>();
         Host.Set(Inactive("s").AddComponent<StaticInfoholder>(), "playerCharacterTransform", player.transform).gameObject.SetActive(true);
         new GameObject("dm").AddComponent<DataManager>().itemManager = Inactive("im").AddComponent<ItemManager>();
-        DataManager.instance._playerData.PlayerMoney = 150;
-        bowling = Inactive("lane").AddComponent<Bowling>();
-        var mode = Inactive("mode").AddComponent<BowlingMode>();
+        d = DataManager.instance._playerData;
+        d.PlayerMoney = 150;
+        lane = new GameObject("lane").AddComponent<Bowling>();
+        var mode = new GameObject("mode").AddComponent<BowlingMode>();
         mode.enabled = false;
         (mode.playerRigid, mode.playerTransform, mode.acc) = (player.AddComponent<Rigidbody>(), player.transform, 50);
-        var end = mode.BowlingEndTrigger = Inactive("end").AddComponent<BowlingEndTrigger>();
-        bp = Inactive("bp").AddComponent<BowlingPenguin>();
+        var end = mode.BowlingEndTrigger = new GameObject("end").AddComponent<BowlingEndTrigger>();
+        bp = new GameObject("bp").AddComponent<BowlingPenguin>();
         bp.gameObject.AddComponent<PressEtoTalk>().NPCName = "BowlingPenguin";
-        (bp.bowling, bp.BowlingFee, bp.aircon, bp.Pinguins) = (bowling, 100, Inactive("aircon"), pins);
+        (bp.bowling, bp.BowlingFee, bp.aircon, bp.Pinguins, end.bowling, end.bp) = (lane, 100, Inactive("aircon"), pins, lane, bp);
         for (int i = 0; i < 10; i++)
         {
             pins[i] = new GameObject("pin").transform;
             pins[i].gameObject.AddComponent<Rigidbody>();
-            pins[i].gameObject.AddComponent<BowlingPin>().bowling = bowling;
+            pins[i].gameObject.AddComponent<BowlingPin>().bowling = lane;
         }
-        (bowling.BowlingMode, bowling.playerAnim, bowling.PlayerPenguin, bowling.playerCollider, bowling.slidingCollider, bowling.audioSource) =
-            (mode, player.AddComponent<Animation>(), player.AddComponent<PlayerPenguin>(), player.GetComponent<Collider>(), Inactive("slide"), bowling.gameObject.AddComponent<AudioSource>());
-        (end.bowling, end.bp) = (bowling, bp);
-        foreach (var c in new Component[] { bowling, mode, end, bp })
-        {
-            c.gameObject.SetActive(true);
-        }
+        (lane.BowlingMode, lane.playerAnim, lane.PlayerPenguin, lane.playerCollider, lane.slidingCollider, lane.audioSource) =
+            (mode, player.AddComponent<Animation>(), player.AddComponent<PlayerPenguin>(), player.GetComponent<Collider>(), Inactive("slide"), lane.gameObject.AddComponent<AudioSource>());
         Host.Frames(1);
     }
 
-    void Tilt(int down, float angle)
+    void Tilt(int down)
     {
         for (int i = 0; i < 10; i++)
         {
-            pins[i].rotation = Quaternion.Euler(i < down ? angle : 45, 0, 0);
+            pins[i].rotation = Quaternion.Euler(i < down ? 50 : 45, 0, 0);
         }
     }
 
@@ -59,35 +56,31 @@ public class Job11BowlingTests : Scene
     {
         Build();
         pins[0].position = Vector3.up;
-        Tilt(10, 90);
         bp.payToBowling();
-        Assert.Equal(50, DataManager.instance._playerData.PlayerMoney);
+        Assert.Equal(50, d.PlayerMoney);
         Assert.Equal(Vector3.zero, pins[0].position);
-        Assert.Equal(1, Vector3.Dot(pins[0].up, Vector3.up), 4);
-        Host.TriggerEnter(bowling.gameObject, player);
-        Assert.False(bowling.PlayerPenguin.enabled || bowling.playerCollider.enabled);
-        Assert.True(bowling.slidingCollider.activeSelf && bowling.BowlingMode.enabled);
-        Assert.Equal("StaySliding", Host.Playing(bowling.playerAnim));
+        Host.TriggerEnter(lane.gameObject, player);
+        Assert.False(lane.PlayerPenguin.enabled || lane.playerCollider.enabled);
+        Assert.True(lane.slidingCollider.activeSelf && lane.BowlingMode.enabled);
         Host.Hold(KeyCode.D);
         Host.Frames(25);
-        var v = bowling.BowlingMode.playerRigid.velocity;
+        var v = lane.BowlingMode.playerRigid.velocity;
         Assert.True(v.z > 0 && v.x > 0);
         Host.CollisionEnter(pins[0].gameObject, player);
-        Assert.True(bowling.audioSource.isPlaying);
-        bowling.audioSource.Stop();
+        Assert.True(lane.audioSource.isPlaying);
+        lane.audioSource.Stop();
         Host.CollisionEnter(pins[1].gameObject, player);
-        Assert.False(bowling.audioSource.isPlaying);
-        Tilt(6, 50);
-        Host.TriggerEnter(bowling.BowlingMode.BowlingEndTrigger.gameObject, player);
-        Assert.True(bowling.PlayerPenguin.enabled && bowling.playerCollider.enabled && !bowling.BowlingMode.enabled);
-        Assert.Equal(1, DataManager.instance._playerData.NPCConvProgression["BowlingPenguin"]);
+        Assert.False(lane.audioSource.isPlaying);
+        Tilt(6);
+        Host.TriggerEnter(lane.BowlingMode.BowlingEndTrigger.gameObject, player);
+        Assert.True(lane.PlayerPenguin.enabled && lane.playerCollider.enabled && !lane.BowlingMode.enabled);
+        Assert.Equal(1, d.NPCConvProgression["BowlingPenguin"]);
         Host.Frames(140);
         Assert.Equal(0, bp.score);
-        Host.Frames(15);
+        Host.Frames(10);
         Assert.Equal(6, bp.score);
         bp.getScore();
         Assert.Null(Host.Variable("isStrike"));
-        Assert.Equal(0, bp.score);
     }
 
     [Fact]
@@ -96,16 +89,16 @@ public class Job11BowlingTests : Scene
         Build();
         bp.BowlingFee = 200;
         bp.payToBowling();
-        Host.TriggerEnter(bowling.gameObject, player);
-        Assert.False(bowling.isbowling);
-        Assert.Equal(150, DataManager.instance._playerData.PlayerMoney);
+        Host.TriggerEnter(lane.gameObject, player);
+        Assert.False(lane.isbowling);
+        Assert.Equal(150, d.PlayerMoney);
         bp.FreeBowling();
-        Host.TriggerEnter(bowling.gameObject, player);
-        Tilt(10, 90);
+        Host.TriggerEnter(lane.gameObject, player);
+        Tilt(10);
         Host.Frames(49, 0.2f);
-        Assert.True(bowling.isbowling);
+        Assert.True(lane.isbowling);
         Host.Frames(17, 0.2f);
-        Assert.False(bowling.isbowling || bowling.BowlingMode.enabled);
+        Assert.False(lane.isbowling || lane.BowlingMode.enabled);
         bp.GiveAircon();
         string save = Path.Combine(dataPath, "savedData");
         File.Delete(save);

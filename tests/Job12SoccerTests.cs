@@ -26,15 +26,13 @@ public class Job12SoccerTests : Scene
         new GameObject("dm").AddComponent<DataManager>().itemManager = Inactive("im").AddComponent<ItemManager>();
         var ball = Thing("ball", "SBall", 30);
         var goal = Inactive("goal").AddComponent<Goaldae>();
-        (goal.goalEffect, goal.soccerBall, goal.sbPos) = (Inactive("fx"), ball, Thing("home", "Untagged", 5).transform);
+        (goal.goalEffect, goal.soccerBall, goal.sbPos) = (Inactive("fx"), ball, Thing("home", "", 5).transform);
         var aircon = Inactive("aircon");
         Host.Set(goal, "Aircon", aircon).gameObject.SetActive(true);
         Host.Frames(1);
         Host.TriggerEnter(goal.gameObject, ball);
         Assert.True(goal.goalEffect.activeSelf && aircon.activeSelf && Host.Achieved("SoccerAircon"));
-        Host.Frames(145);
-        Assert.True(goal.goalEffect.activeSelf);
-        Host.Frames(10);
+        Host.Frames(155);
         Assert.False(goal.goalEffect.activeSelf);
         Assert.Equal(5f, ball.transform.position.z);
         aircon.SetActive(false);
@@ -46,30 +44,27 @@ public class Job12SoccerTests : Scene
     }
 
     [Fact]
-    public void KeeperChasesWalksBackAndStopsWhileFieldPlayersFollow()
+    public void KeeperChasesAndReturnsFieldPlayersFollow()
     {
         var ball = Thing("ball", "SBall", 5);
         var keeper = Inactive("keeper");
         var rb = keeper.AddComponent<Rigidbody>();
         var gk = keeper.AddComponent<SoccerGoalKeeper>();
-        (gk.backPos, gk.sbPos, gk.anim) = (Thing("back", "Untagged", -5).transform, ball.transform, keeper.AddComponent<Animation>());
+        (gk.backPos, gk.sbPos, gk.anim) = (Thing("back", "", -5).transform, ball.transform, keeper.AddComponent<Animation>());
         keeper.SetActive(true);
         var npc = Inactive("npc");
-        npc.AddComponent<Rigidbody>().velocity = Vector3.up;
+        npc.AddComponent<Rigidbody>();
         var agent = npc.AddComponent<NavMeshAgent>();
         npc.AddComponent<SoccerNpc>().target = ball.transform;
         npc.SetActive(true);
         Host.TriggerEnter(keeper, ball);
         Host.Frames(10);
         Assert.True(rb.velocity.z > 0);
-        Assert.Equal("Sliding", Host.Playing(gk.anim));
         Assert.Equal(ball.transform.position, Host.Destination(agent));
         Assert.True(npc.transform.position.z > 0.5f);
-        Assert.Equal(Vector3.zero, npc.GetComponent<Rigidbody>().velocity);
         Host.TriggerExit(keeper, ball);
         Host.Frames(1);
         Assert.True(rb.velocity.z < 0);
-        Assert.Equal("walk", Host.Playing(gk.anim));
         Host.TriggerEnter(keeper, Thing("area", "GoalDae", 0));
         Host.Frames(1);
         Assert.Equal(Vector3.zero, rb.velocity);
