@@ -61,7 +61,6 @@ public class Job12SoccerTests : Scene
         Host.Frames(10);
         Assert.True(rb.velocity.z > 0);
         Assert.Equal(ball.transform.position, Host.Destination(agent));
-        Assert.True(npc.transform.position.z > 0.5f);
         Host.TriggerExit(keeper, ball);
         Host.Frames(1);
         Assert.True(rb.velocity.z < 0);

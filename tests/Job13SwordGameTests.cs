@@ -78,9 +78,7 @@ public class Job13SwordGameTests : Scene
         sg.StartSwordGame();
         Assert.Equal(3f, player.transform.position.x);
         Assert.True(sword.activeSelf && game.activeSelf && !im.enabled);
-        Host.Frames(5, 1);
-        Assert.True(game.GetComponentsInChildren<MeshCutCube>()[0].transform.position.x > 5);
-        for (int s = 5; s < 146; s++)
+        for (int s = 0; s < 146; s++)
         {
             foreach (var note in game.GetComponentsInChildren<MeshCutCube>())
             {
@@ -95,8 +93,10 @@ public class Job13SwordGameTests : Scene
         Assert.True(!game.activeSelf && !sword.activeSelf && im.enabled && katana.activeSelf);
         Assert.Equal(9f, player.transform.position.x);
         sg.StartSwordGame();
-        Host.Frames(1, 1);
-        Host.Frames(1, 145);
+        Host.Frames(8, 1);
+        var notes = game.GetComponentsInChildren<MeshCutCube>();
+        Assert.True(notes.Length == 2 && notes[0].transform.position.x > 5);
+        Host.Frames(1, 138);
         Assert.True(n.successOrFailed[1].activeSelf && !n.successOrFailed[0].activeSelf);
         Assert.Equal(true, Host.Variable("rhytmClear"));
     }
