@@ -16,6 +16,7 @@ public static class MeshCut
 
         MeshFilter filter = victim.GetComponent<MeshFilter>();
         Mesh mesh = filter.mesh;
+        Vector3[] vertices = mesh.vertices;
         int subMeshes = mesh.subMeshCount;
         Side left = new Side(subMeshes + 1);
         Side right = new Side(subMeshes + 1);
@@ -26,7 +27,7 @@ public static class MeshCut
             int[] tris = mesh.GetTriangles(sub);
             for (int i = 0; i < tris.Length; i += 3)
             {
-                Vector3[] v = { mesh.vertices[tris[i]], mesh.vertices[tris[i + 1]], mesh.vertices[tris[i + 2]] };
+                Vector3[] v = { vertices[tris[i]], vertices[tris[i + 1]], vertices[tris[i + 2]] };
                 bool[] onRight = new bool[3];
                 int rightCount = 0;
                 for (int k = 0; k < 3; k++)
