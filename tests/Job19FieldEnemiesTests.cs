@@ -21,7 +21,7 @@ public class Job19FieldEnemiesTests : Scene
         new GameObject("st").AddComponent<SteamManager>();
     }
 
-    GameObject Hit(GameObject enemy, T type)
+    void Hit(GameObject enemy, T type)
     {
         var w = Inactive("w", "Weapon");
         w.AddComponent<BoxCollider>();
@@ -30,7 +30,6 @@ public class Job19FieldEnemiesTests : Scene
         pw.damage = 10;
         w.SetActive(true);
         Host.TriggerEnter(enemy, w);
-        return w;
     }
 
     static EnemyHuman Human(GameObject g)
