@@ -105,7 +105,6 @@ namespace UnityEngine
             }
         }
 
-        public int[] triangles => submeshes.SelectMany(s => s).ToArray();
         public int[] GetTriangles(int submesh) => (int[])submeshes[submesh].Clone();
         public void SetTriangles(int[] tris, int submesh) => submeshes[submesh] = (int[])tris.Clone();
     }
@@ -202,8 +201,7 @@ namespace UnityEngine
     public enum WrapMode
     {
         Default,
-        Once,
-        Loop
+        Once
     }
 
     public class AnimationState

@@ -47,8 +47,6 @@ namespace StandIn
             set => Screen.resolutions = value;
         }
 
-        public static void ScreenSize(int width, int height) => Screen.SetResolution(width, height, Screen.fullScreenMode);
-
         public static string DataPath
         {
             get => Application.persistentDataPath;

@@ -198,11 +198,7 @@ namespace UnityEngine
             set => localRotation = Quaternion.Euler(value.x, value.y, value.z);
         }
 
-        public Vector3 forward
-        {
-            get => rotation * Vector3.forward;
-            set => rotation = Quaternion.LookRotation(value);
-        }
+        public Vector3 forward => rotation * Vector3.forward;
 
         public Vector3 right => rotation * Vector3.right;
         public Vector3 up => rotation * Vector3.up;

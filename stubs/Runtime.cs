@@ -86,8 +86,6 @@ namespace UnityEngine
     public enum FullScreenMode
     {
         ExclusiveFullScreen,
-        FullScreenWindow,
-        MaximizedWindow,
         Windowed
     }
 
@@ -116,8 +114,7 @@ namespace UnityEngine
     public enum CursorLockMode
     {
         None,
-        Locked,
-        Confined
+        Locked
     }
 
     public static class Cursor
