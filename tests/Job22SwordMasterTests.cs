@@ -126,4 +126,73 @@ public class Job22SwordMasterTests : Scene
         F(20);
         Assert.Null(GameObject.Find("AfterImage"));
     }
+
+    [Fact]
+    public void FlyingKatanasCurveOutWaitThenFlyPastPlayer()
+    {
+        var p = new GameObject("p").transform;
+        p.position = new Vector3(0, 0, 40);
+        Host.Set(Inactive("s").AddComponent<StaticInfoholder>(), "playerCharacterTransform", p).gameObject.SetActive(true);
+        var k = new GameObject("k");
+        var bullet = k.AddComponent<FlyingKatanaROT>().enemyBullet = k.AddComponent<EnemyBullet>();
+        bullet.enabled = false;
+        var fk = Inactive("fk").AddComponent<FlyingKatanas>();
+        fk.transform.position = Vector3.up;
+        fk.JustPos = new[] { Vector3.up, Vector3.right, Vector3.up, Vector3.back, Vector3.forward };
+        fk.flySwordPrefab = k.transform;
+        fk.gameObject.SetActive(true);
+        var s = fk.GetComponentsInChildren<FlyingKatanaROT>();
+        Assert.True(s.Length == 5 && !fk.enabled && s[1].transform.position == Vector3.up);
+        fk.enabled = true;
+        Assert.Equal(10, fk.GetComponentsInChildren<FlyingKatanaROT>().Length);
+        Host.Frames(205);
+        Assert.Equal(Vector3.right, s[1].transform.localPosition);
+        while (s[1].transform.parent != null)
+        {
+            Host.Frames(1);
+        }
+        Assert.InRange(Time.time, 11.5f, 19.1f);
+        Assert.True(s[1].enemyBullet.enabled);
+        Host.Frames(150);
+        Assert.Equal(4f, Vector3.Distance(p.position, s[1].transform.position), 3);
+        Host.Frames(151);
+        Assert.False(Host.Alive(s[1]));
+    }
+
+    [Fact]
+    public void HpBarEasesTowardHealthLeft()
+    {
+        var b = Inactive("b").AddComponent<SMPboss>();
+        b.MaxHealth = b.curHealth = 100;
+        var bar = Inactive("bar").AddComponent<SMPHPBar>();
+        bar.SB = b;
+        var v = bar.hpBar = bar.gameObject.AddComponent<UnityEngine.UI.Slider>();
+        bar.gameObject.SetActive(true);
+        Host.Frames(1);
+        Assert.Equal(1f, v.value);
+        b.curHealth = 50;
+        Host.Frames(1);
+        Assert.Equal(0.9f, v.value, 4);
+        Host.Frames(100);
+        Assert.Equal(0.5f, v.value, 4);
+    }
+
+    [Fact]
+    public void HekirekiFogsAtFiveSecondsThenDashesForward()
+    {
+        var h = Inactive("h").AddComponent<hekirekiissen>();
+        h.anim = h.gameObject.AddComponent<Animation>();
+        h.Sandevistan = h.gameObject.AddComponent<SkinnedMeshAfterImage>();
+        h.Sandevistan.enabled = false;
+        h.fog = Inactive("fog");
+        h.seconds = 6;
+        h.speed = 10;
+        h.gameObject.SetActive(true);
+        Host.Frames(251);
+        Assert.True(h.fog.activeSelf && h.anim.IsPlaying("SwordMasterSpecialAttack"));
+        Assert.Equal(Vector3.zero, h.transform.position);
+        Host.Frames(100);
+        Assert.True(!h.fog.activeSelf && h.Sandevistan.enabled);
+        Assert.InRange(h.transform.position.z, 9.9f, 10.1f);
+    }
 }
