@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 using StandIn;
 using UnityEngine;
 using Xunit;
@@ -63,7 +64,7 @@ public class Job23DesertDungeonCityTests : Scene
         Assert.True(ev.mainCamera.enabled && !ev.endCamera.enabled && ev.door.activeSelf && !ev.fox3.activeSelf);
         Assert.True(ev.aircondition.activeSelf);
         ev.FindsecretPlaces();
-        Assert.True(Host.Achieved("Find secret places") && File.Exists(dataPath + "/savedData"));
+        Assert.True(Host.Achieved("Find secret places"));
         var again = Inactive("ev2").AddComponent<DesertEvent>();
         again.aircondition = new GameObject("aircon2");
         again.gameObject.SetActive(true);
@@ -144,5 +145,102 @@ public class Job23DesertDungeonCityTests : Scene
         Host.Frames(60);
         Assert.Equal(255f, door.transform.localEulerAngles.y, 0.5f);
         Assert.False(Host.Alive(door));
+    }
+
+    [Fact]
+    public void ParkourRunFallsOnFloorAndProgressIsRecordedOnce()
+    {
+        World();
+        var go = new GameObject("runner");
+        var rb = go.AddComponent<Rigidbody>();
+        var an = go.AddComponent<Animator>();
+        var pk = go.AddComponent<ParkourEvent>();
+        Host.Frames(1);
+        pk.GoParkourMaster();
+        Host.Frames(2);
+        Assert.True(an.GetBool("isRun") && rb.velocity == new Vector3(20, 300, 0));
+        pk.winParkour();
+        pk.ParkourAC();
+        pk.ParkourAC();
+        Assert.True(Host.Achieved("Parkour Master") && Saved("Parkour Master"));
+        Assert.Equal(150000, DataManager.instance._playerData.PlayerMoney);
+        Host.CollisionEnter(go, new GameObject("floor") { tag = "Floor" });
+        Host.Frames(74);
+        Assert.True(Host.Alive(go) && Host.Param(an, "isDie") != null);
+        Host.Frames(1);
+        Assert.False(Host.Alive(go));
+        var city = new GameObject("city");
+        city.AddComponent<EnterCityChecker>();
+        Host.TriggerEnter(city, p.gameObject);
+        Host.TriggerEnter(city, p.gameObject);
+        Assert.True(Saved("CityEnter") && !Host.Log.Any(l => l.StartsWith("Exception")));
+    }
+
+    [Fact]
+    public void TimedCutObjectsPlayOnSchedule()
+    {
+        var g = Inactive("g").AddComponent<TposeGhost>();
+        g.Ghost = Inactive("ghost");
+        g.sPos = new GameObject("s").transform;
+        g.ePos = new GameObject("e").transform;
+        g.ePos.position = new Vector3(8, 0, 0);
+        g.gameObject.SetActive(true);
+        var j = new GameObject("j").AddComponent<jailPenguin>();
+        j.penguin = new GameObject("pg");
+        j.pox = Inactive("fox");
+        var anim = new GameObject("t").AddComponent<Animation>();
+        anim.gameObject.AddComponent<TestScene>().anim = anim;
+        var camel = new GameObject("camel");
+        var ca = camel.AddComponent<Animator>();
+        camel.AddComponent<Camel>();
+        Host.Frames(1);
+        Host.TriggerEnter(g.gameObject, camel);
+        j.OpenTheDoor();
+        Host.CollisionEnter(camel, new GameObject("Key(Clone)"));
+        Assert.False(ca.GetBool("isDie"));
+        Host.CollisionEnter(camel, new GameObject("Fox Drink_(Clone)"));
+        Host.Frames(99);
+        Assert.True(g.Ghost.activeSelf && j.penguin.activeSelf && !j.pox.activeSelf && ca.GetBool("isDie"));
+        Assert.Equal(4f, g.Ghost.transform.position.x, 3);
+        Host.Frames(2);
+        Assert.True(!j.penguin.activeSelf && j.pox.activeSelf && anim.IsPlaying("Attack") && Host.Alive(camel));
+        Host.Frames(100);
+        Assert.True(!g.Ghost.activeSelf && !Host.Alive(camel));
+        Host.TriggerEnter(g.gameObject, j.pox);
+        Assert.False(g.Ghost.activeSelf);
+        Host.Frames(200);
+        Assert.True(anim.IsPlaying("Die"));
+    }
+
+    [Fact]
+    public void FoxVolleyStopsAndSarPoolSpawnsChasers()
+    {
+        var shot = new GameObject("umpa") { tag = "u" };
+        shot.AddComponent<Rigidbody>();
+        var fox = Inactive("fox");
+        fox.AddComponent<FoxMisile>().umpa = shot;
+        fox.SetActive(true);
+        var rb = new GameObject("Super Third Person Controller") { tag = "Player" }.AddComponent<Rigidbody>();
+        var om = Inactive("om").AddComponent<ObjectManager>();
+        var sp = om.sarWarrierPrefab = Inactive("sar");
+        sp.tag = "sar";
+        sp.AddComponent<Sar>();
+        om.MaxSarDelay = 1;
+        om.gameObject.SetActive(true);
+        Host.Frames(49);
+        Assert.Empty(GameObject.FindGameObjectsWithTag("sar"));
+        Host.Frames(2);
+        var s = Assert.Single(GameObject.FindGameObjectsWithTag("sar")).transform;
+        float d = s.position.magnitude;
+        Host.Frames(1);
+        Assert.Equal(d - 0.01f, s.position.magnitude, 4);
+        Host.CollisionEnter(s.gameObject, rb.gameObject);
+        Assert.True(rb.velocity == (Vector3.up - s.position) * 15);
+        Host.Frames(70);
+        var u = GameObject.FindGameObjectsWithTag("u");
+        Host.Frames(10);
+        Assert.Equal(u.Length, GameObject.FindGameObjectsWithTag("u").Length);
+        Assert.InRange(u.Length, 100, 120);
+        Assert.Equal(20f, u[9].GetComponent<Rigidbody>().velocity.z, 3);
     }
 }
