@@ -28,7 +28,7 @@ public class Job06InventoryTests : Scene
         si.gameObject.SetActive(true);
         save?.Invoke(data);
         im = Inactive("IM").AddComponent<ItemManager>();
-        im.itemPrefab = new List<Transform> { Item("Fish", "Item").transform, Item("Katana", "Weapon").transform };
+        im.itemPrefab = new[] { "Katana", "Gun", "Revolver" }.Select(n => Item(n, "Weapon").transform).Append(Item("Fish", "Item").transform).ToList();
         im.weaponList = new List<GameObject> { new GameObject("Gun"), new GameObject("Revolver") };
         var panel = Inactive("Panel");
         panel.AddComponent<RectTransform>();
@@ -178,5 +178,23 @@ public class Job06InventoryTests : Scene
         item.spin = new Vector3(0, 90, 0);
         Host.Frames(50);
         Assert.Equal(90f, item.transform.eulerAngles.y, 1);
+    }
+
+    [Fact]
+    public void GunAndRevolverKeysSwapWithKatanaAndStow()
+    {
+        Build();
+        foreach (var n in new[] { "Katana", "Gun", "Revolver" })
+        {
+            Pick(Item(n, "Weapon"));
+        }
+        var (gun, rev) = (im.weaponList[0], im.weaponList[1]);
+        Host.Press(KeyCode.Alpha1);
+        Host.Press(KeyCode.Alpha2);
+        Assert.True(gun.activeSelf && !rev.activeSelf && !pp.weapons[0].activeSelf);
+        Host.Press(KeyCode.Alpha3);
+        Assert.True(!gun.activeSelf && rev.activeSelf);
+        Host.Press(KeyCode.Alpha3);
+        Assert.False(gun.activeSelf || rev.activeSelf);
     }
 }

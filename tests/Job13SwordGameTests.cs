@@ -127,4 +127,21 @@ public class Job13SwordGameTests : Scene
             }
         }
     }
+
+    [Fact]
+    public void PlainCubeIsCutOnlyByAWeapon()
+    {
+        var n = Note();
+        Object.Destroy(n.GetComponent<MeshCutCube>());
+        n.AddComponent<NewBehaviourScript>();
+        Host.Frames(1);
+        var s = Sword();
+        s.tag = "Untagged";
+        Host.TriggerEnter(n, s);
+        var f = n.GetComponent<MeshFilter>();
+        Assert.Equal(1, f.mesh.subMeshCount);
+        s.tag = "Weapon";
+        Host.TriggerEnter(n, s);
+        Assert.Equal(2, f.mesh.subMeshCount);
+    }
 }

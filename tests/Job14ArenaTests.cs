@@ -117,4 +117,45 @@ public class Job14ArenaTests : Scene
         Assert.Equal(900, pd.PlayerMoney);
         Assert.False(Host.Achieved("Best gambler"));
     }
+
+    [Fact]
+    public void MissileHomesAndBurstsOnAnEnemyOnly()
+    {
+        var t = new GameObject("t") { tag = "Enemy" };
+        t.transform.position = Vector3.forward * 10;
+        var g = Inactive("m");
+        var a = g.AddComponent<AudioSource>();
+        var m = g.AddComponent<MissleBullet>();
+        (m.target, m.moveSpeed, m.missileObj, m.missileParticle) = (t.transform, 50, new GameObject("b"), Inactive("fx"));
+        g.SetActive(true);
+        Host.Frames(5);
+        Assert.Equal(5f, g.transform.position.z, 3);
+        Host.CollisionEnter(g, m.missileObj);
+        Assert.False(a.isPlaying);
+        Host.CollisionEnter(g, t);
+        Assert.True(a.isPlaying && !m.missileObj.activeSelf && m.missileParticle.activeSelf);
+        Host.Frames(41);
+        Assert.False(Host.Alive(g));
+    }
+
+    [Fact]
+    public void GuestReactsOnlyAfterARoundAndAtMostEvery3s()
+    {
+        TogijangNpc.resetTriger = false;
+        var a = new GameObject("g").AddComponent<Animator>();
+        a.gameObject.AddComponent<TogijangGuest>();
+        var n = new[] { "isDance1", "isDance2", "isSad" };
+        Host.Frames(5);
+        Assert.All(n, x => Assert.Null(Host.Param(a, x)));
+        TogijangNpc.resetTriger = true;
+        Host.Frames(1);
+        foreach (var x in n)
+        {
+            a.SetBool(x, false);
+        }
+        Host.Frames(145);
+        Assert.DoesNotContain(n, x => Host.Param(a, x) is string);
+        Host.Frames(6);
+        Assert.Contains(n, x => Host.Param(a, x) is string);
+    }
 }

@@ -154,4 +154,39 @@ public class Job18EndingTests : Scene
         Host.Frames(1);
         Assert.True(end.activeSelf && !ui.activeSelf);
     }
+
+    [Fact]
+    public void FlashWhitensSwapsTerrainsAndFadesOutOver4s()
+    {
+        var f = Inactive("flash").AddComponent<Flash>();
+        var img = f.gameObject.AddComponent<Image>();
+        (f.EndingTerrain, f.OriginalTerrain) = (end, ui);
+        f.gameObject.SetActive(true);
+        Host.Frames(50);
+        Assert.Equal(1f, img.color.a, 2);
+        Assert.False(end.activeSelf);
+        Host.Frames(14);
+        Assert.True(end.activeSelf && !ui.activeSelf);
+        Host.Frames(111);
+        Assert.Equal(0.5f, img.color.a, 1);
+        Host.Frames(102);
+        Assert.False(f.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void CheckFeedsDialogueAndSuitIsGivenOnce()
+    {
+        var m = new GameObject("m").AddComponent<IceShelfMaster>();
+        m.Check();
+        Assert.Equal((25, null, null), (Host.Variable("Ice"), Host.Variable("IceShelves"), Host.Variable("IceSuit")));
+        m.GiveSuit();
+        D.ContentsProgression["IceShelf"] = 2;
+        m.Check();
+        Assert.Equal((2, true), (Host.Variable("IceShelves"), Host.Variable("IceSuit")));
+        var save = System.IO.Path.Combine(dataPath, "savedData");
+        Assert.True(Host.Achieved("IceShelf") && System.IO.File.Exists(save));
+        System.IO.File.Delete(save);
+        m.GiveSuit();
+        Assert.False(System.IO.File.Exists(save));
+    }
 }

@@ -125,4 +125,17 @@ public class Job20CyberWarriorTests : Scene
         Assert.True(pp.enabled && cm.enabled && cw.gameObject.activeSelf);
         Assert.False(Host.Alive(c) || cs[3].activeSelf || ui.activeSelf);
     }
+
+    [Fact]
+    public void BarStartsAtTheRatioThenEases()
+    {
+        cw.curHealth = 15;
+        var bar = new GameObject("bar").AddComponent<CyberHPBar>();
+        (bar.cw, bar.hpBar) = (cw.gameObject, ui.AddComponent<Slider>());
+        Host.Frames(1);
+        Assert.Equal(0.5f, bar.hpBar.value);
+        cw.curHealth = 0;
+        Host.Frames(1);
+        Assert.Equal(0.4f, bar.hpBar.value, 3);
+    }
 }

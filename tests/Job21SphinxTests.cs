@@ -105,4 +105,18 @@ public class Job21SphinxTests : Scene
         Host.TriggerEnter(s.gameObject, p.gameObject);
         Assert.Equal(0, p.health);
     }
+
+    [Fact]
+    public void BarStartsAtTheRatioThenEases()
+    {
+        var s = Inactive("s").AddComponent<Spinks>();
+        s.curHealth = 2000;
+        var bar = new GameObject("bar").AddComponent<SpinksHPBAR>();
+        (bar.cw, bar.hpBar) = (s.gameObject, bar.gameObject.AddComponent<Slider>());
+        Host.Frames(1);
+        Assert.Equal(0.8f, bar.hpBar.value);
+        s.curHealth = 0;
+        Host.Frames(1);
+        Assert.Equal(0.64f, bar.hpBar.value, 3);
+    }
 }
