@@ -141,4 +141,168 @@ public class Job19FieldEnemiesTests : Scene
         }
         Assert.Equal(4, Host.OneShots(o.audioSource).Count);
     }
+
+    static GameObject Prefab(string n)
+    {
+        var b = new GameObject(n);
+        b.AddComponent<Rigidbody>();
+        return b;
+    }
+
+    [Fact]
+    public void FoxesShootSlashTakeDamageAndDie()
+    {
+        var g = Inactive("fox");
+        var anim = g.AddComponent<Animator>();
+        var f = g.AddComponent<EnemyFox>();
+        f.curHealth = 20;
+        f.moveSpeed = 2;
+        f.gunBullet = Prefab("b");
+        var blade = (f.enemyWeapon = new GameObject("blade")).AddComponent<BoxCollider>();
+        blade.enabled = false;
+        p.transform.position = new Vector3(0, 0, 20);
+        g.SetActive(true);
+        Host.Frames(10);
+        Assert.Equal(Vector3.zero, g.transform.position);
+        p.transform.position = new Vector3(0, 0, 10);
+        Host.Frames(30);
+        Assert.True(g.transform.position.z > 1);
+        var shot = GameObject.Find("b(Clone)");
+        Assert.Equal(10f, shot.GetComponent<Rigidbody>().velocity.z, 1);
+        p.transform.position = g.transform.position + Vector3.forward * 2;
+        Host.Frames(1);
+        Assert.True(blade.enabled);
+        Host.Frames(55);
+        Assert.False(blade.enabled);
+        Hit(g, T.Melee);
+        Hit(g, T.Range);
+        Host.Frames(1);
+        Assert.Equal("trigger", Host.Param(anim, "DoDie"));
+        Host.Frames(80);
+        Assert.False(Host.Alive(g));
+
+        var s = Inactive("sniper");
+        var sn = s.AddComponent<sniperfox>();
+        sn.curHealth = 10;
+        sn.gunBullet = Prefab("s");
+        sn.bulletPos = new GameObject("muzzle").transform;
+        var audio = s.AddComponent<AudioSource>();
+        s.SetActive(true);
+        p.transform.position = new Vector3(30, 0, 40);
+        Host.Frames(51);
+        var b = GameObject.Find("s(Clone)");
+        Assert.Equal(216f, b.GetComponent<Rigidbody>().velocity.x, 1);
+        Assert.True(audio.isPlaying);
+        Hit(s, T.Range);
+        Host.Frames(76);
+        Assert.False(Host.Alive(s));
+    }
+
+    static GameObject Nav(string n)
+    {
+        var g = Inactive(n);
+        g.AddComponent<Rigidbody>();
+        g.AddComponent<BoxCollider>();
+        g.AddComponent<Animator>();
+        g.AddComponent<UnityEngine.AI.NavMeshAgent>();
+        g.AddComponent<SkinnedMeshRenderer>().material = Host.Asset<Material>("m");
+        return g;
+    }
+
+    [Fact]
+    public void NavEnemiesWaitChaseAttackAndDie()
+    {
+        var g = Nav("t");
+        var e = g.AddComponent<testEnemy>();
+        e.curHealth = 20;
+        e.Target = p.transform;
+        e.bullet = Prefab("b");
+        p.transform.position = new Vector3(0, 0, 10);
+        g.SetActive(true);
+        Host.Frames(50);
+        Assert.Equal(Vector3.zero, g.transform.position);
+        Assert.Equal(10f, GameObject.Find("b(Clone)").GetComponent<Rigidbody>().velocity.z);
+        Host.Frames(100);
+        Assert.True(g.transform.position.z > 1);
+        var mat = g.GetComponent<SkinnedMeshRenderer>().material;
+        Hit(g, T.Melee);
+        Host.Frames(1);
+        Assert.Equal(Color.red, mat.color);
+        Host.Frames(10);
+        Assert.Equal(Color.white, mat.color);
+        Hit(g, T.Melee);
+        Host.Frames(20);
+        Assert.Equal("trigger", Host.Param(g.GetComponent<Animator>(), "DoDie"));
+        Host.Frames(50);
+        Assert.False(Host.Alive(g));
+
+        var m = Nav("m");
+        var en = m.AddComponent<enemy>();
+        en.Target = en.player = p.transform;
+        en.misile = Prefab("mis");
+        m.SetActive(true);
+        Host.Frames(30);
+        Assert.Equal(p.transform.position, Host.Destination(m.GetComponent<UnityEngine.AI.NavMeshAgent>()));
+        Assert.Equal(20f, GameObject.Find("mis(Clone)").GetComponent<Rigidbody>().velocity.magnitude, 1);
+    }
+
+    [Fact]
+    public void ScriptedEnemiesAndBullets()
+    {
+        var g = Inactive("dummy");
+        var d = g.AddComponent<MyEnemyScript>();
+        d.health = 10;
+        d.audioSource = g.AddComponent<AudioSource>();
+        d.audioClips = new[] { Host.Asset<AudioClip>("hit"), Host.Asset<AudioClip>("die") };
+        g.SetActive(true);
+        var rock = new GameObject("rock") { tag = "DamageObject" };
+        rock.AddComponent<BoxCollider>();
+        rock.AddComponent<DamageObjectInfo>().damage = 6;
+        Host.TriggerEnter(g, rock);
+        Assert.Equal("hit", d.audioSource.clip.name);
+        Assert.False(d.isDead);
+        Host.TriggerEnter(g, rock);
+        Assert.True(d.isDead);
+        Assert.Equal("die", d.audioSource.clip.name);
+
+        var fox = new GameObject("police");
+        var anim = fox.AddComponent<Animator>();
+        fox.AddComponent<policeFox>().attack = true;
+        Host.Frames(2);
+        Assert.Equal("trigger", Host.Param(anim, "isAttack"));
+        Assert.False(fox.GetComponent<policeFox>().attack);
+
+        var floor = new GameObject("floor") { tag = "Floor" };
+        floor.AddComponent<BoxCollider>();
+        var a = new GameObject("a");
+        a.AddComponent<EnemyBullet>();
+        var bl = new GameObject("blade");
+        bl.AddComponent<EnemyBullet>().melee = true;
+        var c = new GameObject("c");
+        c.AddComponent<EnemyBullet>();
+        Host.Frames(1);
+        Host.CollisionEnter(a, floor);
+        Host.TriggerEnter(bl, floor);
+        Host.Frames(1);
+        Assert.False(Host.Alive(a));
+        Assert.True(Host.Alive(c));
+        Host.Frames(500);
+        Assert.False(Host.Alive(c));
+        Assert.True(Host.Alive(bl));
+    }
+
+    [Fact]
+    public void GangsterAchievementOnlyOnce()
+    {
+        for (int i = 0; i < 2; i++)
+        {
+            var g = Inactive("boss");
+            Human(g).curHealth = 0;
+            g.AddComponent<GangsterBossDie>();
+            g.SetActive(true);
+            Host.Frames(3);
+        }
+        Assert.True(Host.Achieved("Now you're the gangster boss"));
+        Assert.Single(Host.Log, l => l == "Now you're the gangster boss");
+    }
 }
