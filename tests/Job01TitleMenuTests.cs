@@ -14,7 +14,6 @@ public class Job01TitleMenuTests : Scene
 
     void Title()
     {
-        DataManager.instance = null;
         Host.Scene("TitleLegecy", () =>
         {
             new GameObject("data").AddComponent<DataManager>();
@@ -89,7 +88,6 @@ public class Job01TitleMenuTests : Scene
     [Fact]
     public void OptionResetAndLanguageChangeCopyWidgetsIntoRecord()
     {
-        DataManager.instance = null;
         new GameObject("data").AddComponent<DataManager>();
         var go = Inactive("reset");
         var reset = go.AddComponent<OptionReset>();

@@ -16,7 +16,6 @@ public class Job02SaveAndLoadTests : Scene
 
     void Build(int money)
     {
-        DataManager.instance = null;
         items = Inactive("items").AddComponent<ItemManager>();
         var dm = Inactive("data").AddComponent<DataManager>();
         dm.itemManager = items;

@@ -11,7 +11,6 @@ public class Job04PlayerTests : Scene
 
     void Build(bool debug = false)
     {
-        DataManager.instance = null;
         new GameObject("DM").AddComponent<DataManager>()._playerData.PlayerPosition = new Vector3(5, 0, 0);
         var c = Inactive("Cam", "MainCamera");
         c.AddComponent<Camera>();

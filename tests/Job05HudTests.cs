@@ -51,7 +51,6 @@ public class Job05HudTests : Scene
     [Fact]
     public void Job05_Hud()
     {
-        DataManager.instance = null;
         var dm = Ui<DataManager>("DM");
         var player = Inactive("Player");
         var pp = player.AddComponent<PlayerPenguin>();

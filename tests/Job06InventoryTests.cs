@@ -16,7 +16,6 @@ public class Job06InventoryTests : Scene
 
     void Build(System.Action<PlayerData> save = null)
     {
-        DataManager.instance = null;
         data = new GameObject("DM").AddComponent<DataManager>()._playerData;
         var player = Inactive("Player");
         pp = player.AddComponent<PlayerPenguin>();

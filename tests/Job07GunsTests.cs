@@ -29,7 +29,6 @@ public class Job07GunsTests : Scene
     [Fact]
     public void Job07_Guns()
     {
-        DataManager.instance = null;
         new GameObject("dm").AddComponent<DataManager>()._playerData.PlayerAmmo = 3;
         var rifle = new GameObject("rifle").transform;
         rifle.position = new Vector3(1, 2, 3);

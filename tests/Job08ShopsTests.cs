@@ -11,7 +11,6 @@ public class Job08ShopsTests : Scene
 
     void Build(int money)
     {
-        DataManager.instance = null;
         data = new GameObject("dm").AddComponent<DataManager>()._playerData;
         data.PlayerMoney = money;
         new GameObject("cm").AddComponent<ConversationManager>();

@@ -14,7 +14,6 @@ public class Job09TalkTests : Scene
 
     void Build()
     {
-        DataManager.instance = null;
         var dm = new GameObject("dm").AddComponent<DataManager>();
         data = dm._playerData;
         data.LanguageOption = 0;
@@ -138,7 +137,6 @@ public class Job09TalkTests : Scene
     public void PartyAchievementOnceAndSaved()
     {
         Build();
-        SteamManager.instance = null;
         new GameObject("steam").AddComponent<SteamManager>();
         Host.Frames(1);
         var t = new GameObject("t").AddComponent<TalkAchievement>();

@@ -10,8 +10,6 @@ public class Job10BasketballTests : Scene
 {
     static GameObject World()
     {
-        DataManager.instance = null;
-        SteamManager.instance = null;
         new GameObject("cm").AddComponent<ConversationManager>();
         new GameObject("steam").AddComponent<SteamManager>();
         var p = Inactive("player", "Player");

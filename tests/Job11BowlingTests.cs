@@ -14,8 +14,6 @@ public class Job11BowlingTests : Scene
 
     void Build()
     {
-        DataManager.instance = null;
-        SteamManager.instance = null;
         new GameObject("cm").AddComponent<ConversationManager>();
         new GameObject("steam").AddComponent<SteamManager>();
         player = Inactive("player", "Player");

@@ -17,8 +17,6 @@ public class Job12SoccerTests : Scene
     [Fact]
     public void Job12_Soccer()
     {
-        DataManager.instance = null;
-        SteamManager.instance = null;
         new GameObject("steam").AddComponent<SteamManager>();
         var player = Inactive("player");
         player.AddComponent<PlayerPenguin>();

@@ -48,7 +48,6 @@ public class Job13SwordGameTests : Scene
     {
         SwordGameNote.swordGameScoreCheck = 0;
         Time.fixedDeltaTime = 1;
-        DataManager.instance = null;
         new GameObject("cm").AddComponent<ConversationManager>();
         new GameObject("dm").AddComponent<DataManager>()._playerData.PlayerMoney = 150000;
         var sword = Sword();

@@ -22,8 +22,6 @@ public class Job14ArenaTests : Scene
     void Build()
     {
         TogijangNpc.team1Win = TogijangNpc.team2Win = TogijangNpc.resetTriger = false;
-        DataManager.instance = null;
-        SteamManager.instance = null;
         var g = Inactive("game");
         pd = g.AddComponent<DataManager>()._playerData;
         pd.PlayerMoney = 1000;

@@ -16,8 +16,6 @@ public class Job15QuizTests : Scene
     {
         kr = new[] { C(), C(), C() };
         en = new[] { C(), C(), C() };
-        DataManager.instance = null;
-        SteamManager.instance = null;
         var g = Inactive("game");
         g.AddComponent<DataManager>();
         g.AddComponent<ItemManager>().itemPrefab = new();

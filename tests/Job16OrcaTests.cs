@@ -12,8 +12,6 @@ public class Job16OrcaTests : Scene
     void Build()
     {
         OrcaQuest.WaterCut1 = OrcaQuest.WaterCut2 = OrcaQuest.GlassCut = OrcaQuest.RopeIceCut = 0;
-        DataManager.instance = null;
-        SteamManager.instance = null;
         var g = Inactive("game");
         g.AddComponent<DataManager>();
         g.AddComponent<SteamManager>();

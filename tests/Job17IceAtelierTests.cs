@@ -15,8 +15,6 @@ public class Job17IceAtelierTests : Scene
 
     void Build()
     {
-        DataManager.instance = null;
-        SteamManager.instance = null;
         var g = Inactive("game");
         pd = g.AddComponent<DataManager>()._playerData;
         g.AddComponent<SteamManager>();

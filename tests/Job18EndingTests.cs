@@ -15,8 +15,6 @@ public class Job18EndingTests : Scene
 
     public Job18EndingTests()
     {
-        DataManager.instance = null;
-        SteamManager.instance = null;
         var d = new GameObject("dm");
         dm = d.AddComponent<DataManager>();
         ui.AddComponent<Image>();

@@ -9,8 +9,6 @@ public class Job19FieldEnemiesTests : Scene
 
     public Job19FieldEnemiesTests()
     {
-        DataManager.instance = null;
-        SteamManager.instance = null;
         var d = new GameObject("dm");
         d.AddComponent<DataManager>();
         d.AddComponent<ItemManager>().itemPrefab = new();

@@ -14,8 +14,6 @@ public class Job20CyberWarriorTests : Scene
 
     public Job20CyberWarriorTests()
     {
-        DataManager.instance = null;
-        SteamManager.instance = null;
         var d = new GameObject("dm");
         d.AddComponent<DataManager>();
         d.AddComponent<ItemManager>().itemPrefab = new();

@@ -12,8 +12,6 @@ public class Job21SphinxTests : Scene
 
     void World()
     {
-        DataManager.instance = null;
-        SteamManager.instance = null;
         p = Inactive("player", "Player").AddComponent<PlayerPenguin>();
         p.gameObject.AddComponent<CapsuleCollider>();
         d = new GameObject("dm").AddComponent<DataManager>();

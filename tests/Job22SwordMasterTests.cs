@@ -18,8 +18,6 @@ public class Job22SwordMasterTests : Scene
     [Fact]
     public void Job22_SwordMasterBoss()
     {
-        DataManager.instance = null;
-        SteamManager.instance = null;
         var p = Inactive("player").AddComponent<PlayerPenguin>();
         new GameObject("dm").AddComponent<DataManager>().itemManager = Inactive("im").AddComponent<ItemManager>();
         var h = Inactive("s").AddComponent<StaticInfoholder>();

@@ -10,8 +10,6 @@ public class Job23DesertDungeonCityTests : Scene
 
     void World()
     {
-        DataManager.instance = null;
-        SteamManager.instance = null;
         p = Inactive("player", "Player").AddComponent<PlayerPenguin>();
         p.gameObject.AddComponent<CapsuleCollider>();
         new GameObject("dm").AddComponent<DataManager>().itemManager = Inactive("im").AddComponent<ItemManager>();

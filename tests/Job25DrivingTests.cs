@@ -15,8 +15,6 @@ public class Job25DrivingTests : Scene
 
     void World()
     {
-        DataManager.instance = null;
-        SteamManager.instance = null;
         new GameObject("dm").AddComponent<DataManager>();
         new GameObject("steam").AddComponent<SteamManager>();
         cam = new GameObject("cam") { tag = "MainCamera" };

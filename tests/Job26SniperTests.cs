@@ -12,7 +12,6 @@ public class Job26SniperTests : Scene
 
     void World(int gears)
     {
-        DataManager.instance = null;
         new GameObject("dm").AddComponent<DataManager>();
         new GameObject("talk").AddComponent<DialogueEditor.ConversationManager>();
         var slot = new GameObject("slot");

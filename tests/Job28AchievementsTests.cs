@@ -7,7 +7,6 @@ public class Job28AchievementsTests : Scene
     [Fact]
     public void Job28_Achievements()
     {
-        SteamManager.instance = null;
         Host.KnowAchievement("Ending");
         var steam = new GameObject("steam").AddComponent<SteamManager>();
         Host.Frames(2);
