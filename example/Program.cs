@@ -42,10 +42,10 @@ static class Program
         Console.WriteLine($"player at {player.transform.position}, health {player.health}");
 
         Host.Hold(KeyCode.W);
-        Host.Frames(25);
+        Host.Frames(100);
         Console.WriteLine($"holding W: velocity {player.GetComponent<Rigidbody>().velocity}");
         Host.Hold(KeyCode.LeftShift);
-        Host.Frames(5);
+        Host.Frames(50);
         Console.WriteLine($"holding W and Shift: velocity {player.GetComponent<Rigidbody>().velocity}");
         Host.Release(KeyCode.W, KeyCode.LeftShift);
 
@@ -108,6 +108,9 @@ static class Program
         Widget<Button>("Options", menu.MainObj).onClick.AddListener(menu.OnClickOption);
         Widget<Button>("Quit", menu.MainObj).onClick.AddListener(menu.OnclickQuit);
         Widget<Button>("Apply", menu.OptionObj).onClick.AddListener(menu.OnClickOptionApply);
+        Widget<Button>("Back", menu.OptionObj).onClick.AddListener(menu.OnClickOptionBack);
+        Widget<Button>("Controls", menu.OptionObj).onClick.AddListener(menu.OnClickControl);
+        Widget<Button>("Controls Back", menu.ControlObj).onClick.AddListener(menu.OnClickControlBack);
         go.SetActive(true);
     }
 
