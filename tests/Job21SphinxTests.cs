@@ -10,20 +10,6 @@ public class Job21SphinxTests : Scene
     PlayerPenguin p;
     DataManager d;
 
-    void World()
-    {
-        p = Inactive("player", "Player").AddComponent<PlayerPenguin>();
-        p.gameObject.AddComponent<CapsuleCollider>();
-        d = new GameObject("dm").AddComponent<DataManager>();
-        d.itemManager = Inactive("im").AddComponent<ItemManager>();
-        var s = Inactive("s").AddComponent<StaticInfoholder>();
-        Host.Set(s, "playerCharacterTransform", p.transform);
-        Host.Set(s, "PlayerCameraMovement", Inactive("cam").AddComponent<CameraMovement>());
-        s.gameObject.SetActive(true);
-        new GameObject("steam").AddComponent<SteamManager>();
-        Host.Frames(1);
-    }
-
     Spinks Sphinx(out SpinksTrigger t)
     {
         var go = Inactive("sphinx");
@@ -54,7 +40,8 @@ public class Job21SphinxTests : Scene
     [Fact]
     public void Job21_SphinxBoss()
     {
-        World();
+        p = World();
+        d = DataManager.instance;
         d._playerData.LanguageOption = 0;
         p.health = 1000;
         var s = Sphinx(out var t);
@@ -91,7 +78,8 @@ public class Job21SphinxTests : Scene
     [Fact]
     public void SavedDefeatKeepsTheSphinxDownAndHarmless()
     {
-        World();
+        p = World();
+        d = DataManager.instance;
         d._playerData.ContentsProgression["destroy the sphinx"] = 1;
         var s = Sphinx(out var t);
         Host.TriggerEnter(t.gameObject, p.gameObject);

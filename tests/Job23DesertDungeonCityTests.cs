@@ -8,19 +8,6 @@ public class Job23DesertDungeonCityTests : Scene
 {
     PlayerPenguin p;
 
-    void World()
-    {
-        p = Inactive("player", "Player").AddComponent<PlayerPenguin>();
-        p.gameObject.AddComponent<CapsuleCollider>();
-        new GameObject("dm").AddComponent<DataManager>().itemManager = Inactive("im").AddComponent<ItemManager>();
-        var s = Inactive("s").AddComponent<StaticInfoholder>();
-        Host.Set(s, "playerCharacterTransform", p.transform);
-        Host.Set(s, "PlayerCameraMovement", Inactive("cam").AddComponent<CameraMovement>());
-        s.gameObject.SetActive(true);
-        new GameObject("steam").AddComponent<SteamManager>();
-        Host.Frames(1);
-    }
-
     static Camera Cam(bool on)
     {
         var c = new GameObject("c").AddComponent<Camera>();
@@ -33,7 +20,7 @@ public class Job23DesertDungeonCityTests : Scene
     [Fact]
     public void Job23_DesertDungeonAndCityEvents()
     {
-        World();
+        p = World();
         var entry = new GameObject("entry").AddComponent<EnterDesertChecker>();
         Host.TriggerEnter(entry.gameObject, p.gameObject);
         Assert.True(Saved("DesertEnter"));
@@ -88,7 +75,7 @@ public class Job23DesertDungeonCityTests : Scene
     [Fact]
     public void DungeonEscapeCutMovesPlayerAndCameraThenGivesAchievement()
     {
-        World();
+        p = World();
         var h = Inactive("h").AddComponent<hellgi>();
         h.camera = Cam(false);
         h.mainCamera = Cam(true);
@@ -112,7 +99,7 @@ public class Job23DesertDungeonCityTests : Scene
     [Fact]
     public void JailFoxHitsOnlyWhileAlive()
     {
-        World();
+        p = World();
         p.health = 500;
         foreach (bool drink in new[] { true, false })
         {
@@ -148,7 +135,7 @@ public class Job23DesertDungeonCityTests : Scene
     [Fact]
     public void ParkourRunFallsOnFloorAndProgressIsRecordedOnce()
     {
-        World();
+        p = World();
         var go = new GameObject("runner");
         var rb = go.AddComponent<Rigidbody>();
         var an = go.AddComponent<Animator>();

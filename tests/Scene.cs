@@ -26,6 +26,24 @@ public abstract class Scene : IDisposable
         Directory.Delete(dataPath, true);
     }
 
+    /// <summary>
+    /// An inactive player, a save record, a StaticInfoholder pointing at the player and camera, and
+    /// a running SteamManager.
+    /// </summary>
+    protected static PlayerPenguin World()
+    {
+        var p = Inactive("player", "Player").AddComponent<PlayerPenguin>();
+        p.gameObject.AddComponent<CapsuleCollider>();
+        new GameObject("dm").AddComponent<DataManager>().itemManager = Inactive("im").AddComponent<ItemManager>();
+        var s = Inactive("s").AddComponent<StaticInfoholder>();
+        Host.Set(s, "playerCharacterTransform", p.transform);
+        Host.Set(s, "PlayerCameraMovement", Inactive("cam").AddComponent<CameraMovement>());
+        s.gameObject.SetActive(true);
+        new GameObject("steam").AddComponent<SteamManager>();
+        Host.Frames(1);
+        return p;
+    }
+
     /// <summary>An inactive object, so fields can be set before Awake, as a scene does.</summary>
     protected static GameObject Inactive(string name, string tag = "Untagged")
     {
