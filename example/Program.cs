@@ -169,7 +169,7 @@ static class Program
         var slots = Enumerable.Range(0, 10).Select(i =>
         {
             var slot = Widget<Image>("Slot " + i, panel).gameObject;
-            slot.AddComponent<TMP_Text>();
+            Widget<TMP_Text>("Count", slot);
             slot.SetActive(false);
             return slot;
         }).ToArray();

@@ -111,9 +111,8 @@ public class ItemManager : MonoBehaviour
             if (Input.GetKeyDown(i.ToString()))
             {
                 inventoryPanel.showOnUse();
-                // Key i maps to slot i-1, so key "0" looks for slot -1 and never matches; keys 1–9
-                // cover slots 0–8.
-                string itemname = PlayerItemInven.FirstOrDefault(x => x.Value == (i - 1)).Key;
+                // Keys 1–9 take slots 0–8 and key 0 the tenth slot, as on the keyboard row.
+                string itemname = PlayerItemInven.FirstOrDefault(x => x.Value == (i + 9) % 10).Key;
                 // An empty slot gives a null key from FirstOrDefault.
                 if (itemname == null) continue;
                 if (_itemDictionary[itemname].CompareTag("Item"))
@@ -207,8 +206,8 @@ public class ItemManager : MonoBehaviour
         PlayerItemStacks[itemName] += howMany;
         int invennum = PlayerItemInven[itemName];
         GameObject ui = inventoryUI[invennum];
-        ui.GetComponentsInChildren<TMP_Text>()[0].text = PlayerItemStacks[itemName].ToString();
         ui.SetActive(true);
+        ui.GetComponentsInChildren<TMP_Text>()[0].text = PlayerItemStacks[itemName].ToString();
         if (PlayerItemStacks[itemName] <= 0)
         {
             RemovePlayerItem(itemName);

@@ -32,11 +32,10 @@ public class Job06InventoryTests : Scene
         var panel = Inactive("Panel");
         panel.AddComponent<RectTransform>();
         im.inventoryPanel = panel.AddComponent<InventoryPanel>();
-        im.inventoryUI = Enumerable.Range(0, 10).Select(i => Inactive("Slot" + i)).ToArray();
+        im.inventoryUI = Enumerable.Range(0, 10).Select(i => Slot("Slot" + i)).ToArray();
         foreach (var ui in im.inventoryUI)
         {
-            ui.AddComponent<Image>();
-            ui.AddComponent<TMP_Text>();
+            ui.SetActive(false);
         }
         (im.playerHand, im.shootPoint, im.throwPower) = (new GameObject("Hand").transform, new GameObject("Aim").transform, 4);
         im.shootPoint.position = new Vector3(0, 0, 1);
@@ -77,7 +76,7 @@ public class Job06InventoryTests : Scene
         Host.Frames(1);
     }
 
-    string Slot(int i) => im.inventoryUI[i] is var u && u.activeSelf ? u.GetComponent<Image>().sprite.name + u.GetComponent<TMP_Text>().text : "-";
+    string Slot(int i) => im.inventoryUI[i] is var u && u.activeSelf ? u.GetComponent<Image>().sprite.name + u.GetComponentsInChildren<TMP_Text>()[0].text : "-";
 
     [Fact]
     public void Job06_InventoryAndPickups()
@@ -101,6 +100,7 @@ public class Job06InventoryTests : Scene
         Assert.False(pp.weapons[0].activeSelf);
         Pick(Item("Fish", "Item"));
         Assert.Equal("Fish1", Slot(0));
+        Assert.DoesNotContain(Host.Log, l => l.StartsWith("Exception"));
 
         var bill = new GameObject("Bill").AddComponent<GetMoney>();
         bill.dollarValue = GetMoney.Type.dollar500;
@@ -168,6 +168,23 @@ public class Job06InventoryTests : Scene
         var (ammo, hat) = Permanent();
         Assert.False(Host.Alive(ammo) || Host.Alive(hat));
         Assert.Equal("Fish2", Slot(3));
+    }
+
+    [Fact]
+    public void KeyZeroTakesTheTenthSlotInHandAndStowsIt()
+    {
+        Build();
+        var prefabs = (Dictionary<string, Transform>)Host.Get(im, "_itemDictionary");
+        for (int i = 0; i < 10; i++)
+        {
+            prefabs.TryAdd("Shell" + i, Item("Shell" + i, "Item").transform);
+            Pick(Item("Shell" + i, "Item"));
+        }
+        Assert.Equal("Shell91", Slot(9));
+        Host.Press(KeyCode.Alpha0);
+        Assert.Equal("Shell9", im.playerHand.GetComponentInChildren<MyItemScript>().itemName);
+        Host.Press(KeyCode.Alpha0);
+        Assert.Empty(im.playerHand.GetComponentsInChildren<MyItemScript>());
     }
 
     [Fact]

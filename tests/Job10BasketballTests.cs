@@ -84,10 +84,8 @@ public class Job10BasketballTests : Scene
         Assert.True(bp.aircon.activeSelf);
         Assert.False(File.Exists(save));
         var im = DataManager.instance.itemManager;
-        var slot = new GameObject("slot");
-        slot.AddComponent<Image>();
+        var slot = Slot("slot");
         im.inventoryUI = new[] { slot };
-        slot.AddComponent<TMP_Text>();
         im.PlayerItemStacks["BasketballBall"] = 3;
         im.PlayerItemInven["BasketballBall"] = 0;
         bp.Refund();

@@ -18,9 +18,7 @@ public class Job16OrcaTests : Scene
         g.AddComponent<DialogueEditor.ConversationManager>();
         im = g.AddComponent<ItemManager>();
         im.itemPrefab = new();
-        im.inventoryUI = new[] { new GameObject("slot") };
-        im.inventoryUI[0].AddComponent<TMPro.TMP_Text>();
-        im.inventoryUI[0].AddComponent<Image>();
+        im.inventoryUI = new[] { Slot("slot") };
         pc = Inactive("p", "GameController");
         pc.AddComponent<BoxCollider>();
         pc.AddComponent<PlayerPenguin>();

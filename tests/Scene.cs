@@ -44,6 +44,17 @@ public abstract class Scene : IDisposable
         return p;
     }
 
+    /// <summary>An inventory slot as a scene builds it: an Image, its count label on a child.</summary>
+    protected static GameObject Slot(string name)
+    {
+        var slot = new GameObject(name);
+        slot.AddComponent<UnityEngine.UI.Image>();
+        var label = new GameObject("Count");
+        label.transform.SetParent(slot.transform);
+        label.AddComponent<TMPro.TMP_Text>();
+        return slot;
+    }
+
     /// <summary>An inactive object, so fields can be set before Awake, as a scene does.</summary>
     protected static GameObject Inactive(string name, string tag = "Untagged")
     {
