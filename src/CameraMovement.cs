@@ -32,7 +32,9 @@ public class CameraMovement : MonoBehaviour
 
     void Update()
     {
-        // The angles are read back each frame, so a rotation set by another script is kept.
+        // The angles and the follow point are read back each frame, so a rotation or position set
+        // by another script is kept.
+        pivot = transform.position + transform.forward * distance;
         float speed = snipeMode ? Sensitivity / 4 : Sensitivity;
         float pitch = transform.eulerAngles.x > 180f ? transform.eulerAngles.x - 360f : transform.eulerAngles.x;
         float rotX = Mathf.Clamp(pitch - Input.GetAxis("Mouse Y") * speed * Time.deltaTime, -clampAngle, clampAngle);

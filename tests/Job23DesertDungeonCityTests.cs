@@ -85,15 +85,21 @@ public class Job23DesertDungeonCityTests : Scene
         h.ChakGPoint = new GameObject("point");
         h.ChakGPoint.transform.position = Vector3.up;
         h.gameObject.SetActive(true);
+        var cm = StaticInfoholder.PlayerCM;
+        (cm.objectTofollow, p.transform.position, cm.transform.position) = (p.transform, new Vector3(-40, 0, 60), new Vector3(-40, 0, 57));
+        cm.gameObject.SetActive(true);
         Host.Frames(1);
         h.ActiveHellgiScene();
         Assert.True(h.camera.enabled && !h.mainCamera.enabled && h.hellgiObj.activeSelf);
-        Assert.True(p.transform.position == Vector3.up && StaticInfoholder.PlayerCM.transform.position == Vector3.up);
+        Assert.True(p.transform.position == Vector3.up && cm.transform.position == Vector3.up);
+        Host.Frames(1);
+        Assert.True(Vector3.Distance(Vector3.up, cm.transform.position) < 4);
         Host.Frames(240);
         Assert.False(Host.Achieved("escape the dungeon"));
         Host.Frames(20);
         Assert.True(!h.camera.enabled && h.mainCamera.enabled && !h.hellgiObj.activeSelf);
         Assert.True(Host.Achieved("escape the dungeon") && Saved("escape the dungeon"));
+        Assert.Equal(3f, Vector3.Distance(Vector3.up, cm.transform.position), 2);
     }
 
     [Fact]
