@@ -29,6 +29,7 @@ public class DataManager : MonoBehaviour
         else if (instance != this)
         {
             Destroy(instance.gameObject);
+            instance = this;
         }
 
         _savePath = Application.persistentDataPath + "/";

@@ -10,13 +10,12 @@ public class SteamManager : MonoBehaviour
 
     void Start()
     {
-        // A later duplicate destroys the object of the instance that already exists, then returns
-        // without initialising Steam.
+        // A later duplicate removes itself, so the running client and its instance are kept.
         if (instance == null) {
             instance = this;
         }
         else if (instance != this) {
-            Destroy(instance.gameObject);
+            Destroy(this);
             return;
         }
 
@@ -47,7 +46,7 @@ public class SteamManager : MonoBehaviour
     }
 
     private void OnDisable() {
-        SteamClient.Shutdown();
+        if (instance == this) SteamClient.Shutdown();
     }
 
     /// <summary>

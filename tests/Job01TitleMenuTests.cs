@@ -11,12 +11,15 @@ public class Job01TitleMenuTests : Scene
     readonly AudioMixer mixer = Host.Asset<AudioMixer>("mixer");
     MainMenu menu;
     Animation penguin;
+    DataManager data;
+    SteamManager steam;
 
     void Title()
     {
         Host.Scene("TitleLegecy", () =>
         {
-            new GameObject("data").AddComponent<DataManager>();
+            data = new GameObject("data").AddComponent<DataManager>();
+            steam = new GameObject("steam").AddComponent<SteamManager>();
             new GameObject("cursor").AddComponent<CursorON>();
             var p = Inactive("penguin");
             penguin = p.AddComponent<TitlePenguin>().anim = p.AddComponent<Animation>();
@@ -83,6 +86,30 @@ public class Job01TitleMenuTests : Scene
         Assert.Equal(1234, DataManager.instance._playerData.PlayerMoney);
         Host.Frames(1);
         Assert.Equal("Antarctic", Host.ActiveScene);
+    }
+
+    [Fact]
+    public void BackToTitleKeepsOneManagerOfEachStartsFreshOrContinuesAndSteamRuns()
+    {
+        Title();
+        var (firstData, firstSteam) = (data, steam);
+        menu.OnClickNewGame();
+        Host.Frames(1);
+        DataManager.instance._playerData.PlayerMoney = 500;
+        DataManager.instance._playerData.PlayerItemStacks["Fish"] = 1;
+        File.WriteAllText(Path.Combine(dataPath, "savedData"), "{\"PlayerMoney\":1234}");
+        Title();
+        Assert.True(DataManager.instance == data && !Host.Alive(firstData));
+        Assert.True(SteamManager.instance == firstSteam && !Host.Alive(steam) && Host.SteamRunning);
+        menu.OnClickNewGame();
+        Host.Frames(1);
+        Assert.Equal(0, DataManager.instance._playerData.PlayerMoney);
+        Assert.Empty(DataManager.instance._playerData.PlayerItemStacks);
+        SteamManager.instance.UnlockAchievements("quiz");
+        Assert.True(Host.Achieved("quiz"));
+        Title();
+        menu.loadButton.onClick.Invoke();
+        Assert.Equal(1234, DataManager.instance._playerData.PlayerMoney);
     }
 
     [Fact]
