@@ -134,11 +134,14 @@ public class IceAtelierPenguin : MonoBehaviour
     public void IceJungsan()
     {
         
+        // The timestamp is reset right away, also while nobody is hired yet, so the first payout
+        // after hiring counts from the hire; cubes spawn over the next frames.
+        float lastJungsanTime = DataManager.instance._playerData.PreviousIceatelierTime;
+        DataManager.instance._playerData.PreviousIceatelierTime = Time.time;
         if (!DataManager.instance._playerData.ContentsProgression.ContainsKey("TotalEmployee")) return;
         if (DataManager.instance._playerData.ContentsProgression["TotalEmployee"] == 0) return;
         if (!DataManager.instance._playerData.ContentsProgression.ContainsKey("AtelierUpgrade")) DataManager.instance._playerData.ContentsProgression.Add("AtelierUpgrade", 0);
         
-        float lastJungsanTime = DataManager.instance._playerData.PreviousIceatelierTime;
         // Time.time counts from game start, so after a restart it can be smaller than a loaded
         // timestamp and give a negative count, which spawns nothing.
         float presentTime = Time.time;
@@ -148,9 +151,6 @@ public class IceAtelierPenguin : MonoBehaviour
         // Example: 120 s, 3 workers, level 1 (×1.2) gives 120*3/60*1.2 = 7.2, which rounds to 7.
         int giveIceNum = Mathf.RoundToInt(((presentTime - lastJungsanTime) * numOfworker) / 60 * atelierLevel);
         StartCoroutine(GiveIce(giveIceNum));
-        
-        // The timestamp is reset right away even though cubes spawn over the next frames.
-        DataManager.instance._playerData.PreviousIceatelierTime = presentTime;
     }
 
     private IEnumerator GiveIce(int num)

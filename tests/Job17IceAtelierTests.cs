@@ -21,12 +21,7 @@ public class Job17IceAtelierTests : Scene
         g.AddComponent<DialogueEditor.ConversationManager>();
         im = g.AddComponent<ItemManager>();
         im.itemPrefab = new();
-        im.inventoryUI = W();
-        foreach (var ui in im.inventoryUI)
-        {
-            ui.AddComponent<TMPro.TMP_Text>();
-            ui.AddComponent<UnityEngine.UI.Image>();
-        }
+        im.inventoryUI = Enumerable.Range(0, 5).Select(i => Slot("slot")).ToArray();
         var p = Inactive("p");
         p.AddComponent<PlayerPenguin>();
         Host.Set(g.AddComponent<StaticInfoholder>(), "playerCharacterTransform", p.transform);
@@ -69,6 +64,7 @@ public class Job17IceAtelierTests : Scene
         Build();
         Give("PenguinContract", 2);
         Give("FoxContract", 1);
+        Host.Frames(40, 1f);
         a.Employee();
         Assert.True(pw[1].activeSelf && !pw[2].activeSelf && fw[0].activeSelf);
         Assert.False(im.PlayerItemStacks.ContainsKey("PenguinContract"));
