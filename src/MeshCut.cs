@@ -3,7 +3,7 @@ using UnityEngine;
 
 /// <summary>
 /// Cuts a mesh in two along a plane: the victim keeps the side the normal points away from, a new
-/// object at the same pose gets the other, and both cut faces are closed with the cap material.
+/// child of it at the same pose gets the other, and both cut faces are closed with the cap material.
 /// </summary>
 public static class MeshCut
 {
@@ -86,9 +86,9 @@ public static class MeshCut
         filter.mesh = left.ToMesh();
         victim.GetComponent<MeshRenderer>().materials = withCap;
 
+        // The far half is a child at the victim's pose, so it moves and is removed with the victim.
         GameObject other = new GameObject(victim.name);
-        other.transform.position = victim.transform.position;
-        other.transform.rotation = victim.transform.rotation;
+        other.transform.SetParent(victim.transform, false);
         other.AddComponent<MeshFilter>().mesh = right.ToMesh();
         other.AddComponent<MeshRenderer>().materials = withCap;
 

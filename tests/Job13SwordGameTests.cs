@@ -125,6 +125,11 @@ public class Job13SwordGameTests : Scene
                 Assert.True(h == 0 ? d < 1e-4f : d > -1e-4f);
             }
         }
+        var start = note.transform.position;
+        Host.Frames(50);
+        Assert.True(note.transform.position != start && halves[1].transform.position == note.transform.position);
+        Host.Frames(750);
+        Assert.False(Host.Alive(halves[0]) || Host.Alive(halves[1]));
     }
 
     [Fact]
