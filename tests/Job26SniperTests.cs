@@ -14,9 +14,7 @@ public class Job26SniperTests : Scene
     {
         new GameObject("dm").AddComponent<DataManager>();
         new GameObject("talk").AddComponent<DialogueEditor.ConversationManager>();
-        var slot = new GameObject("slot");
-        slot.AddComponent<TMPro.TextMeshProUGUI>();
-        slot.AddComponent<UnityEngine.UI.Image>();
+        var slot = Slot("slot");
         items = new GameObject("gm").AddComponent<ItemManager>();
         items.itemPrefab = new List<Transform>();
         items.inventoryUI = new[] { slot };
