@@ -26,8 +26,7 @@ public class CameraMovement : MonoBehaviour
 
     void Start()
     {
-        pivot = objectTofollow.position;
-        distance = Vector3.Distance(transform.position, pivot);
+        distance = Vector3.Distance(transform.position, objectTofollow.position);
     }
 
     void Update()
