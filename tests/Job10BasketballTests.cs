@@ -3,7 +3,6 @@ using DialogueEditor;
 using StandIn;
 using TMPro;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
 public class Job10BasketballTests : Scene
