@@ -4,13 +4,19 @@ public class AutoRot : MonoBehaviour
 {
     public float rotSpeed;
     float t;
+    Vector3 startAngles;
+
+    void Start()
+    {
+        startAngles = transform.eulerAngles;
+    }
 
     // Update is called once per frame
     void Update()
     {
-        // t is total elapsed time, so the Y angle is set outright, not added per frame; rotSpeed
-        // is degrees per second.
+        // t is total elapsed time, so the Y angle is set outright from the starting angles, not
+        // added per frame; rotSpeed is degrees per second.
         t += Time.deltaTime;
-        transform.eulerAngles = new Vector3(transform.rotation.x, transform.rotation.y + t * rotSpeed, transform.rotation.z);
+        transform.eulerAngles = new Vector3(startAngles.x, startAngles.y + t * rotSpeed, startAngles.z);
     }
 }

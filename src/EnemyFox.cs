@@ -44,8 +44,7 @@ public class EnemyFox : MonoBehaviour
 
     private void Update()
     {
-        // Die runs every frame once health is 0 or less, starting a new OnDie each time until
-        // Destroy. Several DoDie triggers stack up.
+        // Die starts OnDie once, in the first frame with health at 0 or less.
         Die();
         if(!_isDie)
         {
@@ -136,7 +135,7 @@ public class EnemyFox : MonoBehaviour
 
     void Die()
     {
-        if(curHealth <= 0)
+        if(curHealth <= 0 && !_isDie)
         {
             _isDie = true;
             StartCoroutine(OnDie());

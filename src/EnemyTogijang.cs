@@ -51,16 +51,14 @@ public class EnemyTogijang : MonoBehaviour
         // Team is re-read every frame, so moving the object to another layer at runtime switches
         // its side.
         team = gameObject.layer;
-        // Die runs every frame while health is at or below zero, so OnDie is started again on each
-        // of those frames; only the first win flag set counts, since OnDie checks both flags.
         Die();
-        if (!_isDie)
+        // The target is filled in only after RangeIn and Targeting would use it, so they wait for
+        // a frame that has one.
+        if (!_isDie && target != null)
         {
             RangeIn();
             Targeting();
         }
-        // The target is filled in only after RangeIn and Targeting have already used it this
-        // frame, so a null target reaches them first.
         if (target == null)
         {
             // Team 17 hunts the team two fighter and team 18 hunts the team one fighter; any other
@@ -164,7 +162,7 @@ public class EnemyTogijang : MonoBehaviour
     #region 피격 함수
     void Die()
     {
-        if (curHealth <= 0)
+        if (curHealth <= 0 && !_isDie)
         {
             _isDie = true;
             StartCoroutine(OnDie());

@@ -36,15 +36,16 @@ public class EnemyTogijangHelicop : MonoBehaviour
         _capsuleCollider = GetComponent<CapsuleCollider>();
         _audio = GetComponent<AudioSource>();
         _anim = GetComponent<Animation>();
-        // Starts the lift loop after 2 seconds; Upcop reschedules itself, so the loop runs until
-        // the object is destroyed.
+        // Starts the lift loop after 2 seconds and the one semiUpcop loop a second later; each
+        // reschedules itself, so both run until the object is destroyed.
         Invoke("Upcop", 2.0f);
+        Invoke("semiUpcop", 3.0f);
     }
     void Update()
     {
         team = gameObject.layer;
         Die();
-        if (!_isDie)
+        if (!_isDie && target != null)
         {
             RangeIn();
             Targeting();
@@ -106,9 +107,6 @@ public class EnemyTogijangHelicop : MonoBehaviour
             _rigid.AddForce(transform.up * 1000, ForceMode.Acceleration); 
 
         Invoke("Upcop", 4.0f);
-        // Each Upcop schedules another semiUpcop, and each semiUpcop reschedules itself, so the
-        // count of semiUpcop loops grows by one every 4 seconds.
-        Invoke("semiUpcop", 1.0f);
     }
         void semiUpcop()
     {
@@ -146,7 +144,7 @@ public class EnemyTogijangHelicop : MonoBehaviour
     #region 피격 함수
     void Die()
     {
-        if (curHealth <= 0)
+        if (curHealth <= 0 && !_isDie)
         {
             _isDie = true;
             StartCoroutine(OnDie());

@@ -49,7 +49,7 @@ public class EnemyTogijangPeguin : MonoBehaviour
         // The Die clip is cross-faded every frame after death until OnDie destroys the object.
         if (_isDie)
         {   _anim.CrossFade("Die"); }
-        if (!_isDie)
+        if (!_isDie && target != null)
         {
             RangeIn();
             Targeting();
@@ -121,7 +121,7 @@ public class EnemyTogijangPeguin : MonoBehaviour
     #region 피격 함수
     void Die()
     {
-        if (curHealth <= 0)
+        if (curHealth <= 0 && !_isDie)
         {
             _isDie = true;
             StartCoroutine(OnDie());

@@ -13,6 +13,8 @@ public class EventsceneCameraMove : MonoBehaviour
     private bool _init = false;
     void Start()
     {
+        // -1 means no event is active yet; indexing with it would throw.
+        if (eventNum == -1) return;
         transform.position = startPositions[eventNum].position;
         transform.localRotation = startPositions[eventNum].localRotation;
     }

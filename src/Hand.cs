@@ -36,9 +36,8 @@ public class Hand : MonoBehaviour
     {
         GameObject instantHandwMissile = Instantiate(HandObj, transform.position, transform.rotation);
         Rigidbody rigidhand = instantHandwMissile.GetComponent<Rigidbody>();
-        // Sets velocity along handpos, then adds an impulse equal to this object's world position,
-        // so the final direction depends on where the scene is.
+        // Sets velocity along handpos, then adds a small impulse along this object's forward.
         rigidhand.velocity = handpos.forward * 50;
-        rigidhand.AddForce(transform.position, ForceMode.Impulse);
+        rigidhand.AddForce(transform.forward, ForceMode.Impulse);
     }
 }

@@ -143,8 +143,9 @@ public class IceAtelierPenguin : MonoBehaviour
         if (!DataManager.instance._playerData.ContentsProgression.ContainsKey("AtelierUpgrade")) DataManager.instance._playerData.ContentsProgression.Add("AtelierUpgrade", 0);
         
         // Time.time counts from game start, so after a restart it can be smaller than a loaded
-        // timestamp and give a negative count, which spawns nothing.
+        // timestamp; the payout then counts from this run's start.
         float presentTime = Time.time;
+        if (lastJungsanTime > presentTime) lastJungsanTime = 0;
         int numOfworker = DataManager.instance._playerData.ContentsProgression["TotalEmployee"];
         float atelierLevel = 1 + 0.2f * DataManager.instance._playerData.ContentsProgression["AtelierUpgrade"];
         

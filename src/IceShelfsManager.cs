@@ -30,10 +30,10 @@ public class IceShelfsManager : MonoBehaviour
         {
             ISI[i].gameObject.SetActive(true);
         }
-        // With no conditioners recorded, space is fixed at 5 whatever the shelf count.
+        // With no conditioners recorded, every shelf is free.
         if (!DataManager.instance._playerData.ContentsProgression.ContainsKey("Air Conditioner"))
         {
-            RemainSpace = 5;
+            RemainSpace = go * 5;
             return;
         }
         // Each shelf holds five conditioners, so 3 shelves with 7 conditioners leave 15 - 7 = 8.

@@ -40,7 +40,8 @@ public class ItemManager : MonoBehaviour
             _itemDictionary.Add(prefab.GetComponent<MyItemScript>().itemName, prefab);
         }
         
-        foreach (var item in PlayerItemInven)
+        // A copy, since an item with a stored count of 0 or less is removed inside the loop.
+        foreach (var item in PlayerItemInven.ToList())
         {
             GameObject ui = inventoryUI[item.Value];
             ui.GetComponent<Image>().sprite = _itemDictionary[item.Key].GetComponent<MyItemScript>().iconImage;

@@ -21,7 +21,8 @@ public class JailFoxAttackTrigger : MonoBehaviour
     IEnumerator FoxAttack()
     {
         // Read before the wait; if the fox is removed the stale reference is checked against null
-        // below.
+        // below. A fox already gone does not attack.
+        if (JailFox == null) yield break;
         anim = JailFox.GetComponent<Animator>();
         yield return new WaitForSeconds(4);
         // Unity's null check reports destroyed objects as null, so a fox killed during the wait

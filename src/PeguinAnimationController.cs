@@ -51,7 +51,8 @@ public class PeguinAnimationController : MonoBehaviour
             return;
         }
 
-        if (!anim.IsPlaying("idle")) {
+        // Idle only while no movement key is held, so a playing walk is not replaced.
+        if (!anim.IsPlaying("idle") && !(Input.GetKey(KeyCode.A) || Input.GetKey(KeyCode.W) || Input.GetKey(KeyCode.S) || Input.GetKey(KeyCode.D))) {
             if (slidingOn) {
                 anim.CrossFade("StaySliding");
             } else {

@@ -39,11 +39,13 @@ public class PenguinWeapon : MonoBehaviour
   }
 
   /// <summary>
-  /// Stops the pending timeout so a disabled bullet is not destroyed while inactive.
+  /// Stops the pending timeout so a disabled bullet is not destroyed while inactive, and closes a
+  /// melee hitbox that a stopped swing left open.
   /// </summary>
   private void OnDisable()
   {
     StopAllCoroutines();
+    if (type.Equals(Type.Melee)) meleeArea.enabled = false;
   }
 
   IEnumerator UnspawnInSeconds()

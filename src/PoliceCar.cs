@@ -119,7 +119,7 @@ public class PoliceCar : MonoBehaviour
         if (Input.GetKeyDown(KeyCode.W))
         {
             audioSource.clip = engineSound;
-            audioSource.loop = true; // 시동 걸렸을 때만 음악이 나오게(누르는 동안 재생되지 않고 최초로 한 번에만 재생됨)
+            audioSource.loop = false; // 시동 걸렸을 때만 음악이 나오게(누르는 동안 재생되지 않고 최초로 한 번에만 재생됨)
             audioSource.Play();
         }
 
@@ -131,16 +131,15 @@ public class PoliceCar : MonoBehaviour
         // 앞으로 가면 소리
         if (Input.GetKey(KeyCode.W))
         {
-           // This replaces the engine clip set by GetKeyDown in the same frame, so the engine
-           // sound is overridden at once.
-           audioSource.clip = driveSound;
-           audioSource.loop = true;
            // Volume and pitch rise until a speed of 50, then stay at 0.5 and 1.2.
            audioSource.volume = Mathf.Lerp(0.1f, 0.5f, _rigidbody.velocity.magnitude/50); // 차 키고 앞으로 가면 마법처럼 소리가 커짐
            audioSource.pitch = Mathf.Lerp(0.2f, 1.2f, _rigidbody.velocity.magnitude/50);
 
+           // The drive clip takes over once the engine start clip, or the brake clip, has ended.
            if (!audioSource.isPlaying)
            {
+               audioSource.clip = driveSound;
+               audioSource.loop = true;
                audioSource.Play();
            }
         }
@@ -153,10 +152,9 @@ public class PoliceCar : MonoBehaviour
         }
         
         // 브레이크 사운드
-        if (Input.GetKey(KeyCode.Space))
+        if (Input.GetKeyDown(KeyCode.Space))
         {
-            // Play is called every frame while Space is held, so the brake clip keeps restarting
-            // from the beginning.
+            // Started once per press, so the brake clip plays through while Space is held.
             audioSource.clip = breakSound;
             audioSource.Play();
         }

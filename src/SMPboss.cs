@@ -70,6 +70,7 @@ public class SMPboss : MonoBehaviour
         if (curHealth <= 0 && !_isDead)
         {
             Die();
+            return;
         }
         if (_isAttack||_isParry)
             return;
@@ -103,6 +104,13 @@ public class SMPboss : MonoBehaviour
         _isDead = true;
         animation.Play("Die");
         StopAllCoroutines();
+        // The stopped coroutines can no longer close what they opened, so it is closed here.
+        meleeArea.enabled = false;
+        dashAttackArea.enabled = false;
+        trailEffect.enabled = false;
+        sande.enabled = false;
+        fog.SetActive(false);
+        parryEffect.SetActive(false);
         StartCoroutine(DieCo());
     }
 
@@ -325,7 +333,8 @@ public class SMPboss : MonoBehaviour
         yield return new WaitForSeconds(3f);
         sande.enabled = true;
         fog.SetActive(false);
-        for (int i = 0; i < Random.Range(2, 5); i++)
+        int dashCount = Random.Range(2, 5);
+        for (int i = 0; i < dashCount; i++)
         {
             dashAttackArea.enabled = true;
 

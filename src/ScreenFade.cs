@@ -1,3 +1,4 @@
+using System.Collections;
 using UnityEngine;
 
 /// <summary>
@@ -16,25 +17,35 @@ public class ScreenFade : MonoBehaviour
 
     public void BeginFadeOut()
     {
-        Color currentColor = image.color;
-        // The loop runs to the end within one call, so the alpha reaches its target without a
-        // visible fade.
-        while (currentColor.a>0)
-        {
-            currentColor.a -= fadeSpeed * Time.deltaTime;
-            image.color = currentColor;
-           
-        }    
+        StartCoroutine(FadeOut());
 
+        // The loop steps once a frame, so the alpha reaches its target over 1/fadeSpeed seconds
+        // and waits while time is stopped.
+        IEnumerator FadeOut()
+        {
+            Color currentColor = image.color;
+            while (currentColor.a>0)
+            {
+                currentColor.a -= fadeSpeed * Time.deltaTime;
+                image.color = currentColor;
+                yield return null;
+            }    
+        }
     }
 
     public void BeginFadeIn()
     {
-        Color currentColor = image.color;
-        while (currentColor.a<1)
+        StartCoroutine(FadeIn());
+
+        IEnumerator FadeIn()
         {
-            currentColor.a += fadeSpeed * Time.deltaTime;
-            image.color = currentColor;
+            Color currentColor = image.color;
+            while (currentColor.a<1)
+            {
+                currentColor.a += fadeSpeed * Time.deltaTime;
+                image.color = currentColor;
+                yield return null;
+            }
         }
     }
 }

@@ -119,6 +119,13 @@ public class Sniper : MonoBehaviour
         }
     }
 
+    void OnTriggerExit(Collider other)
+    {
+        // Leaving the rifle drops a pending E, so a later press elsewhere does not scope in.
+        if (other.CompareTag("GameController"))
+            _targetRifle = false;
+    }
+
     IEnumerator UsedRifle()
     {
         _audioSource.clip = _audioClips[0];

@@ -109,7 +109,7 @@ public class Spinks : MonoBehaviour
         quizAnswer.Add(false);
         quizAnswer.Add(false);
         quizAnswer.Add(true);
-        quizAnswer.Add(false);
+        quizAnswer.Add(true);
         quizAnswer.Add(false);
         quizAnswer.Add(true);
     }
@@ -128,7 +128,7 @@ public class Spinks : MonoBehaviour
         }
 
 
-        // Arms the contact damage in OnTriggerEnter. Nothing here ever sets it back to false.
+        // Arms the contact damage in OnTriggerEnter; Die disarms it.
         startriggerOn = true;
         SpinksCamera.enabled = true;
         anim.enabled = true;
@@ -407,6 +407,7 @@ public class Spinks : MonoBehaviour
 
     void Die()
     {
+        startriggerOn = false;
         StartCoroutine(DieDie());
     }
 
@@ -443,7 +444,7 @@ public class Spinks : MonoBehaviour
     {
         if (other.CompareTag("Player") && startriggerOn == true)
         {
-            // Costs 150 health on every trigger entry, with no cooldown.
+            // Costs 150 health on every trigger entry while the boss lives, with no cooldown.
             StaticInfoholder.PlayerTransform.GetComponent<PlayerPenguin>().health -= 150;
         }
     }

@@ -286,7 +286,7 @@ public class TogijangNpc : MonoBehaviour
                     togijang2.curHealth = randomHp;
                     break;
                 case 2:
-                    randomHp = UnityEngine.Random.Range(600, 1001);
+                    randomHp = UnityEngine.Random.Range(600, 1201);
                     togijang2.curHealth = randomHp;
                     break;
                 case 3:
@@ -318,9 +318,9 @@ public class TogijangNpc : MonoBehaviour
                 foreach (GameObject a in winParticle)
                 {
                     a.SetActive(true);
-                    // Incremented once per win particle, so each won bet adds winParticle.Length.
-                    achiveArena++;
                 }
+                // One count per won bet.
+                achiveArena++;
             }
         }
         if (team2Win)
@@ -332,8 +332,8 @@ public class TogijangNpc : MonoBehaviour
                 foreach (GameObject a in winParticle)
                 {
                     a.SetActive(true);
-                    achiveArena++;
                 }
+                achiveArena++;
             }
         }
 
@@ -391,6 +391,7 @@ public class TogijangNpc : MonoBehaviour
         StaticInfoholder.PlayerCM.enabled = false;
 
         betTeam1 = true;
+        betTeam2 = false;
     }
     public void BettingTeam2()
     {
@@ -403,19 +404,21 @@ public class TogijangNpc : MonoBehaviour
         Cursor.lockState = CursorLockMode.None;
         StaticInfoholder.PlayerCM.enabled = false;
         betTeam2 = true;
+        betTeam1 = false;
     }
     public void InputValueChange()
     {
         // Recomputes the preview payout as stake times odds, cut to an int: 33 at 1.55 gives
-        // 51.15, shown as 51.
-        double tep = double.Parse(inputMoney.text);
+        // 51.15, shown as 51. The odds are applied as whole hundredths, so 100 at 2.35 gives
+        // exactly 235; a stake that is not a number counts as 0.
+        double.TryParse(inputMoney.text, out double tep);
         if (betTeam1)
         {
-            tep *= _1pProdict;
+            tep = tep * Math.Round(_1pProdict * 100) / 100;
         }
         if (betTeam2)
         {
-            tep *= _2pProdict;
+            tep = tep * Math.Round(_2pProdict * 100) / 100;
         }
         winGetMoney = (int)tep;
         prodictMoney.text = winGetMoney.ToString();
@@ -423,9 +426,9 @@ public class TogijangNpc : MonoBehaviour
     public void OnClickBetting()
     {
         int curMoney = DataManager.instance._playerData.PlayerMoney;
-        // Refused when the stake exceeds the balance or either value is not positive; the stake is
-        // only deducted after these checks pass.
-        int betMoney = int.Parse(inputMoney.text);
+        // Refused when the stake exceeds the balance or either value is not positive, a stake that
+        // is not a whole number counting as 0; the stake is only deducted after these checks pass.
+        int.TryParse(inputMoney.text, out int betMoney);
         if(curMoney < betMoney || curMoney <= 0 || betMoney <= 0)
         {
             StartCoroutine(NoMoney());

@@ -17,10 +17,9 @@ public class Weapon : MonoBehaviour
     {
         if(type == Type.Melee)
         {
-            // StopCoroutine with a fresh Swing() call refers to a new enumerator, so it does not
-            // stop a swing already running. Overlapping swings can switch the collider off early.
-            StopCoroutine(Swing());
-            StartCoroutine(Swing());
+            // Restarts by name so a fresh swing cancels any half-finished one.
+            StopCoroutine("Swing");
+            StartCoroutine("Swing");
         }
     }
 

@@ -120,13 +120,14 @@ public class enemy : MonoBehaviour
     }
 
     /// <summary>
-    /// Turns the material red; the colour is not restored after the wait.
+    /// Turns the material red for 0.1 s.
     /// </summary>
     IEnumerator OnDamage()
     {
         
         mat.color = Color.red;
         yield return new WaitForSeconds(0.1f);
+        mat.color = Color.white;
         
     }
 }

@@ -49,14 +49,13 @@ public class sniperfox : MonoBehaviour
     void Update()
     {
 
-        // Runs each frame; once health is zero it starts OnDie every frame until the object is
-        // destroyed.
+        // Runs each frame; once health is zero it starts OnDie once.
         Die();
         if (!_isDie && !_isTarget)
         {
 
-            // The flag is flipped only after the one-second wait, so Update starts a new coroutine
-            // every frame until then.
+            // The flag stays set through the one-second wait, so only one scan runs at a time.
+            _isTarget = true;
             StartCoroutine(Targeting());
         }
 
@@ -66,7 +65,7 @@ public class sniperfox : MonoBehaviour
     {
         yield return new WaitForSeconds(1f);
 
-        // Each call toggles the flag, so scanning settles into on/off turns instead of stopping.
+        // Clears the flag set by Update, so the next frame starts the next scan.
         _isTarget = !_isTarget;
 
         float targetRadius = 0f;
@@ -119,7 +118,7 @@ public class sniperfox : MonoBehaviour
 
     void Die()
     {
-        if (curHealth <= 0)
+        if (curHealth <= 0 && !_isDie)
         {
             _isDie = true;
             StartCoroutine(OnDie());

@@ -10,10 +10,11 @@ public class suninjang : MonoBehaviour
 
             // Int Range excludes the max, so this is 150 to 300.
             int random = UnityEngine.Random.Range(150, 301);
-            // These two opposite impulses are equal in size and cancel, so the net push is zero.
-            // Only the 140 damage has any effect.
-            StaticInfoholder.PlayerTransform.GetComponent<Rigidbody>().AddForce(transform.right * -random, ForceMode.Impulse);
-            StaticInfoholder.PlayerTransform.GetComponent<Rigidbody>().AddForce(transform.right * random, ForceMode.Impulse);
+            // The push goes to one side, picked at random, along with the 140 damage.
+            if (UnityEngine.Random.Range(0, 2) == 0)
+                StaticInfoholder.PlayerTransform.GetComponent<Rigidbody>().AddForce(transform.right * -random, ForceMode.Impulse);
+            else
+                StaticInfoholder.PlayerTransform.GetComponent<Rigidbody>().AddForce(transform.right * random, ForceMode.Impulse);
             StaticInfoholder.PlayerTransform.GetComponent<PlayerPenguin>().health -= 140;
         }
     }

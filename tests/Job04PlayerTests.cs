@@ -129,6 +129,11 @@ public class Job04PlayerTests : Scene
     {
         var a = new GameObject("Penguin").AddComponent<Animation>();
         a.gameObject.AddComponent<PeguinAnimationController>().anim = a;
+        Host.Hold(KeyCode.W);
+        Host.Frames(2);
+        Assert.Equal("walk", Host.Playing(a));
+        Host.Release(KeyCode.W);
+        Host.Frames(1);
         Host.Press(KeyCode.LeftControl);
         Assert.Equal("StaySliding", Host.Playing(a));
         Host.Hold(KeyCode.W);

@@ -19,7 +19,11 @@ public class Job06InventoryTests : Scene
         data = new GameObject("DM").AddComponent<DataManager>()._playerData;
         var player = Inactive("Player");
         pp = player.AddComponent<PlayerPenguin>();
-        pp.weapons = new[] { "Katana", "Staff", "Bat" }.Select(n => Inactive(n).AddComponent<PenguinWeapon>().gameObject).ToArray();
+        pp.weapons = new[] { "Katana", "Staff", "Bat" }.Select(n => Inactive(n)).ToArray();
+        foreach (var w in pp.weapons)
+        {
+            w.AddComponent<PenguinWeapon>().meleeArea = w.AddComponent<BoxCollider>();
+        }
         var si = Inactive("Info").AddComponent<StaticInfoholder>();
         Host.Set(si, "playerCharacterTransform", player.transform);
         Host.Set(si, "shopSFXSerialize", sfx = new GameObject("SFX").AddComponent<AudioSource>());

@@ -121,10 +121,10 @@ public class Job07GunsTests : Scene
         var hand = new GameObject("p").AddComponent<Hand>();
         hand.HandObj = h;
         hand.handpos = hand.transform;
-        hand.transform.position = new Vector3(0, 1, 0);
+        hand.transform.position = new Vector3(30, 1, 0);
         Host.Press(KeyCode.H);
         var thrown = GameObject.FindGameObjectsWithTag("Hand")[0];
-        Assert.Equal(new Vector3(0, 1, 50), thrown.GetComponent<Rigidbody>().velocity);
+        Assert.Equal(new Vector3(0, 0, 51), thrown.GetComponent<Rigidbody>().velocity);
     }
 
     [Fact]

@@ -1,3 +1,4 @@
+using System.Linq;
 using StandIn;
 using TMPro;
 using UnityEngine;
@@ -89,13 +90,14 @@ public class Job14ArenaTests : Scene
         anim.gameObject.AddComponent<TogijangGuest>();
         float odds = float.Parse(npc.QB1Text.text);
         Assert.InRange(odds, 1.1f, 4.01f);
+        npc.BettingTeam2();
         npc.BettingTeam1();
         Assert.Equal(900, Bet("100"));
         Assert.Equal((50f, true), (player.transform.position.x, npc.togiWall.activeSelf));
         Fight();
         Assert.Equal((17, 18), (TogijangNpc.oneFighter.layer, TogijangNpc.twoFighter.layer));
         Assert.Contains(new[] { "isDance1", "isDance2", "isSad" }, n => Host.Param(anim, n) != null);
-        Assert.Equal(900 + (int)(100 * (double)odds), pd.PlayerMoney);
+        Assert.Equal(900 + (int)System.Math.Round(100 * odds), pd.PlayerMoney);
         Assert.True(npc.team1WinText.activeSelf && Host.Achieved("Best gambler"));
     }
 
@@ -103,7 +105,7 @@ public class Job14ArenaTests : Scene
     public void BadBetsAreRefusedAndALostBetPaysNothing()
     {
         Build();
-        foreach (var stake in new[] { "1001", "0", "-5" })
+        foreach (var stake in new[] { "1001", "0", "-5", "", "ten" })
         {
             npc.BettingTeam2();
             Assert.Equal(1000, Bet(stake));
@@ -114,6 +116,26 @@ public class Job14ArenaTests : Scene
         Fight();
         Assert.Equal(900, pd.PlayerMoney);
         Assert.False(Host.Achieved("Best gambler"));
+    }
+
+    [Fact]
+    public void FightersWaitForATargetAndTheHelicopterKeepsOneLiftLoop()
+    {
+        lib = Inactive("lib");
+        var foe = TogijangNpc.twoFighter = new GameObject("foe");
+        var f = Pre<EnemyTogijang>();
+        var pg = Pre<EnemyTogijangPeguin>();
+        var hc = Pre<EnemyTogijangHelicop>();
+        f.curHealth = pg.curHealth = hc.curHealth = 100;
+        var copies = new[] { f.gameObject, pg.gameObject, hc.gameObject }.Select(g => Object.Instantiate(g)).ToArray();
+        foreach (var c in copies)
+        {
+            c.layer = 17;
+        }
+        Host.Frames(875);
+        Assert.DoesNotContain(Host.Log, l => l.StartsWith("Exception"));
+        Assert.Same(foe, copies[0].GetComponent<EnemyTogijang>().target);
+        Assert.InRange(copies[2].GetComponent<Rigidbody>().velocity.magnitude, 30, 60);
     }
 
     [Fact]

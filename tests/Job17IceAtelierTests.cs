@@ -73,6 +73,8 @@ public class Job17IceAtelierTests : Scene
         Assert.Equal(3, Cubes());
         a.AtelierUpgrade();
         Assert.Equal(7, Cubes());
+        pd.PreviousIceatelierTime = 100000;
+        Assert.True(Cubes() > 7);
         Give("IceCube", 7);
         a.PurchaseIce();
         Assert.Equal(350, pd.PlayerMoney);

@@ -136,9 +136,11 @@ public class Job18EndingTests : Scene
         credit.csc = c;
         credit.EndingObj = cr;
         cr.AddComponent<EndingEnd>().Ending = end;
+        c.eCamMove.gameObject.SetActive(true);
         c.gameObject.SetActive(true);
         Host.Frames(1);
         Assert.Equal("A", c.text.text);
+        Assert.DoesNotContain(Host.Log, l => l.StartsWith("Exception"));
         c.textChange();
         Assert.False(c.gameObject.activeSelf || pp.enabled);
         Host.Frames(510);

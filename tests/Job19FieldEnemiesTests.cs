@@ -186,8 +186,12 @@ public class Job19FieldEnemiesTests : Scene
         sn.bulletPos = new GameObject("muzzle").transform;
         var audio = s.AddComponent<AudioSource>();
         s.SetActive(true);
+        p.transform.position = Vector3.back * 200;
+        Host.Frames(75);
         p.transform.position = new Vector3(30, 0, 40);
-        Host.Frames(51);
+        Host.Frames(5);
+        Assert.Null(GameObject.Find("s(Clone)"));
+        Host.Frames(30);
         var b = GameObject.Find("s(Clone)");
         Assert.Equal(216f, b.GetComponent<Rigidbody>().velocity.x, 1);
         Assert.True(audio.isPlaying);

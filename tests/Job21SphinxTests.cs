@@ -73,6 +73,9 @@ public class Job21SphinxTests : Scene
         Host.Frames(50, 0.1f);
         Assert.True(bar.hpBar.value < 0.01f && !s.사막벽.activeSelf);
         Assert.True(Host.Achieved("destroy the sphinx"));
+        var hp = p.health;
+        Host.TriggerEnter(s.gameObject, p.gameObject);
+        Assert.Equal(hp, p.health);
     }
 
     [Fact]

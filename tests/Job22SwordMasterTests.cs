@@ -15,22 +15,25 @@ public class Job22SwordMasterTests : Scene
         return w;
     }
 
-    [Fact]
-    public void Job22_SwordMasterBoss()
+    PlayerPenguin p;
+    Material sky;
+
+    /// <summary>The boss, its after-image, katanas and effects, switched on by its cut-scene enabler.</summary>
+    SMPboss Boss()
     {
-        var p = Inactive("player").AddComponent<PlayerPenguin>();
+        p = Inactive("player").AddComponent<PlayerPenguin>();
         new GameObject("dm").AddComponent<DataManager>().itemManager = Inactive("im").AddComponent<ItemManager>();
         var h = Inactive("s").AddComponent<StaticInfoholder>();
         Host.Set(h, "playerCharacterTransform", p.transform);
         h.gameObject.SetActive(true);
         new GameObject("steam").AddComponent<SteamManager>();
         p.transform.position = new Vector3(0, 0, 30);
-        var sky = RenderSettings.skybox = Host.Asset<Material>("day");
+        sky = RenderSettings.skybox = Host.Asset<Material>("day");
         var smp = Inactive("SMP");
         var b = smp.AddComponent<SMPboss>();
         b.enabled = false;
         smp.AddComponent<SMPSkybox>().skyboxMat = Host.Asset<Material>("night");
-        var anim = b.animation = smp.AddComponent<Animation>();
+        b.animation = smp.AddComponent<Animation>();
         b.AudioSource = smp.AddComponent<AudioSource>();
         b.AudioClips = new AudioClip[6];
         b.meleeArea = smp.AddComponent<BoxCollider>();
@@ -57,6 +60,15 @@ public class Job22SwordMasterTests : Scene
         smp.SetActive(true);
         Assert.Equal("night", RenderSettings.skybox.name);
         cut.gameObject.SetActive(false);
+        return b;
+    }
+
+    [Fact]
+    public void Job22_SwordMasterBoss()
+    {
+        var b = Boss();
+        var smp = b.SMP;
+        var anim = b.animation;
         Host.Frames(15);
         Assert.True(b.sande.enabled && GameObject.Find("AfterImage") != null && b.transform.position.z > 10);
         Host.Frames(30);
@@ -65,8 +77,9 @@ public class Job22SwordMasterTests : Scene
         Assert.Equal(90, b.curHealth);
         p.transform.position = new Vector3(0, 0, -40);
         bool fog = false, walk = false;
-        for (int i = 0; i < 900 && GameObject.Find("k(Clone)") == null; i++)
+        for (int i = 0; i < 1500 && (GameObject.Find("k(Clone)") == null || (bool)Host.Get(b, "_isAttack")); i++)
         {
+            p.transform.position = new Vector3(0, 0, System.Math.Min(-40, b.transform.position.z - 10));
             Host.Frames(1);
             fog |= b.fog.activeSelf && anim.IsPlaying("SwordMasterSpecialAttack");
             walk |= anim.IsPlaying("SMPwalk");
@@ -78,11 +91,37 @@ public class Job22SwordMasterTests : Scene
         Assert.True(anim.IsPlaying("SMPParry") && b.parryEffect.activeSelf && !Host.Alive(shot));
         Host.TriggerEnter(smp, Weapon(PenguinWeapon.Type.Melee, 90));
         Host.Frames(1);
-        Assert.True(anim.IsPlaying("Die") && b.curHealth == 0);
+        Assert.True(anim.IsPlaying("Die") && b.curHealth == 0 && !b.parryEffect.activeSelf);
         Host.Frames(260);
         Assert.Equal(new Vector3(100, 0, 0), p.transform.position);
         Assert.True(Host.Achieved("SMPBossBattle") && !smp.activeSelf);
         Assert.Same(sky, RenderSettings.skybox);
+    }
+
+    [Fact]
+    public void DeathWhileWalkingKeepsTheDieClipAndMidDashClosesTheHitboxes()
+    {
+        var b = Boss();
+        p.transform.position = new Vector3(0, 0, 100);
+        Host.Set(b, "_spinCooldown", true);
+        Host.Set(b, "_dashCooldown", true);
+        Host.Set(b, "_flyingkatanaCooldown", true);
+        Host.Frames(5);
+        Assert.True(b.animation.IsPlaying("SMPwalk"));
+        b.curHealth = 0;
+        Host.Frames(1);
+        Assert.True(b.animation.IsPlaying("Die"));
+
+        b = Boss();
+        p.transform.position = new Vector3(0, 0, 100);
+        Host.Set(b, "_spinCooldown", true);
+        while (!b.dashAttackArea.enabled)
+        {
+            Host.Frames(1);
+        }
+        Host.TriggerEnter(b.gameObject, Weapon(PenguinWeapon.Type.Melee, 100));
+        Host.Frames(1);
+        Assert.False(b.dashAttackArea.enabled || b.sande.enabled || b.fog.activeSelf);
     }
 
     [Fact]

@@ -35,7 +35,8 @@ public class Job24TrapsTests : Scene
         Host.TriggerEnter(fire, player);
         Host.CollisionEnter(Add<suninjang>().gameObject, player);
         Assert.Equal(660, pp.health);
-        Assert.Equal(Vector3.zero, rb.velocity);
+        Assert.True(System.Math.Abs(rb.velocity.x) >= 150 && rb.velocity.y == 0 && rb.velocity.z == 0);
+        rb.velocity = Vector3.zero;
 
         var pad = Add<AudioSource>();
         pad.gameObject.AddComponent<Trampoline>().force = 30;

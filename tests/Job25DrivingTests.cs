@@ -49,6 +49,7 @@ public class Job25DrivingTests : Scene
         pc.colliderFL = pc.colliderFR = pc.colliderRL = pc.colliderRR = wheel = car.AddComponent<WheelCollider>();
         pc.tireTransformFL = pc.tireTransformFR = pc.wheelTransformFL = pc.wheelTransformFR = pc.wheelTransformRL =
             pc.wheelTransformRR = w.transform;
+        pc.engineSound = new AudioClip();
         pc.driveSound = new AudioClip();
         pc.breakSound = new AudioClip();
         var inCar = car.AddComponent<InCar>();
@@ -90,7 +91,10 @@ public class Job25DrivingTests : Scene
 
         Host.Hold(KeyCode.W, KeyCode.D);
         Host.Frames(2);
-        Assert.True(wheel.motorTorque == 1000 && wheel.steerAngle == 17 && sound.isPlaying && sound.clip == pc.driveSound);
+        Assert.True(wheel.motorTorque == 1000 && wheel.steerAngle == 17 && sound.isPlaying && sound.clip == pc.engineSound);
+        sound.Stop();
+        Host.Frames(1);
+        Assert.True(sound.isPlaying && sound.clip == pc.driveSound);
         Host.Release(KeyCode.W, KeyCode.D);
 
         Host.Press(KeyCode.E);
@@ -110,6 +114,9 @@ public class Job25DrivingTests : Scene
         Host.Hold(KeyCode.Space);
         Host.Frames(2);
         Assert.True(wheel.brakeTorque == 100 && sound.isPlaying && sound.clip == pc.breakSound);
+        sound.Stop();
+        Host.Frames(1);
+        Assert.False(sound.isPlaying);
         Host.Release(KeyCode.Space);
         Host.Frames(2);
         Assert.False(wheel.brakeTorque != 0 || sound.isPlaying);

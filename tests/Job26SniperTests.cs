@@ -44,13 +44,17 @@ public class Job26SniperTests : Scene
         items.PlayerItemInven["Gear"] = 0;
     }
 
-    void UseRifle()
+    void UseRifle(bool walkAway = false)
     {
         Host.Hold(KeyCode.E);
         Host.Frames(1);
         Host.TriggerStay(rifle, player);
         Host.Release(KeyCode.E);
         Host.Frames(1);
+        if (walkAway)
+        {
+            Host.TriggerExit(rifle, player);
+        }
         Host.Press(KeyCode.E);
     }
 
@@ -67,6 +71,8 @@ public class Job26SniperTests : Scene
         sniper.GearUse();
         Assert.False(items.PlayerItemStacks.ContainsKey("Gear"));
 
+        UseRifle(walkAway: true);
+        Assert.False(cm.snipeMode);
         UseRifle();
         Assert.True(cm.snipeMode && sniper.aimUI.activeSelf && !player.activeSelf);
         Host.Frames(150);

@@ -24,6 +24,7 @@ public class Job27VisualEffectsTests : Scene
         Add<GlowingSign>(sign.gameObject).ChageSpeed = 0.5f;
         var rot = Add<AutoRot>();
         rot.rotSpeed = 90;
+        rot.transform.eulerAngles = new Vector3(20, 30, 0);
         var blade = Add<OutDoorBladeSpin>();
         var snow = Add<MeshRenderer>();
         Host.SharedMaterials(snow, Host.Asset<Material>("snow"), Host.Asset<Material>("ice"));
@@ -37,7 +38,7 @@ public class Job27VisualEffectsTests : Scene
         Host.Frames(50);
         Near(0.5f, 1, 0.5f, light.color);
         Near(0.5f, 1, 0.5f, sign.material.color);
-        Assert.InRange(rot.transform.eulerAngles.y, 90, 91);
+        Assert.True(Vector3.Distance(new Vector3(20, 120, 0), rot.transform.eulerAngles) < 0.01f);
         var m = snow.materials[0];
         Assert.Equal(Mathf.Sin(0.49f), Host.Float(m, "_Cutoff").Value, 3);
         Assert.Equal((Mathf.Sin(4.71f + 0.588f) + 1) / 2, Host.Float(m, "_SnowAmount").Value, 3);
@@ -46,7 +47,7 @@ public class Job27VisualEffectsTests : Scene
         Assert.Equal(50, Host.Renders(probe1));
         Host.Frames(50);
         Near(1, 0.5f, 0, light.color);
-        Assert.InRange(rot.transform.eulerAngles.y, 180, 181);
+        Assert.Equal(210f, rot.transform.eulerAngles.y, 2);
         Assert.Equal(120f, blade.transform.eulerAngles.z, 0);
     }
 
@@ -69,8 +70,15 @@ public class Job27VisualEffectsTests : Scene
         var image = Add<Image>();
         var fade = Add<ScreenFade>(image.gameObject);
         fade.BeginFadeOut();
+        Host.Frames(31);
+        Assert.InRange(image.color.a, 0.45f, 0.55f);
+        Time.timeScale = 0;
+        Host.Frames(5);
+        Time.timeScale = 1;
+        Host.Frames(32);
         Assert.True(image.color.a <= 0);
         fade.BeginFadeIn();
+        Host.Frames(63);
         Assert.True(image.color.a >= 1);
     }
 }
