@@ -28,7 +28,8 @@ public class PeguinAnimationController : MonoBehaviour
             return;
         }
 
-        if (Input.GetKey(KeyCode.A) || Input.GetKey(KeyCode.W) || Input.GetKey(KeyCode.S) || Input.GetKey(KeyCode.D)) {
+        bool moving = Input.GetKey(KeyCode.A) || Input.GetKey(KeyCode.W) || Input.GetKey(KeyCode.S) || Input.GetKey(KeyCode.D);
+        if (moving) {
             if (!anim.IsPlaying("walk")) {
                 if (slidingOn) {
                     anim.CrossFade("Sliding");
@@ -52,7 +53,7 @@ public class PeguinAnimationController : MonoBehaviour
         }
 
         // Idle only while no movement key is held, so a playing walk is not replaced.
-        if (!anim.IsPlaying("idle") && !(Input.GetKey(KeyCode.A) || Input.GetKey(KeyCode.W) || Input.GetKey(KeyCode.S) || Input.GetKey(KeyCode.D))) {
+        if (!anim.IsPlaying("idle") && !moving) {
             if (slidingOn) {
                 anim.CrossFade("StaySliding");
             } else {
