@@ -80,7 +80,7 @@ public class MainMenu : MonoBehaviour
 
         displayDropdown.RefreshShownValue();
 
-        fullscreenBtn.isOn = Screen.fullScreenMode.Equals(FullScreenMode.ExclusiveFullScreen) ? true : false;
+        fullscreenBtn.isOn = Screen.fullScreenMode.Equals(FullScreenMode.ExclusiveFullScreen);
     }
 
     public void SetBgmVolume(float volume)

@@ -26,14 +26,14 @@ public class PlayerHPUI : MonoBehaviour
       curHp = py.GetComponent<PlayerPenguin>().health;
       // maxHp is read only once, so a later change to maxHealth does not rescale the bar.
       maxHp = py.GetComponent<PlayerPenguin>().maxHealth;
-      hpBar.value = (float)curHp / maxHp;
+      hpBar.value = curHp / maxHp;
    }
 
    // Update is called once per frame
    void Update()
    {
       curHp = py.GetComponent<PlayerPenguin>().health;
-      imsi = (float)curHp / maxHp;
+      imsi = curHp / maxHp;
       // Clamps negative health to an empty bar; health above maximum is not clamped.
       if (imsi <= 0)
       {

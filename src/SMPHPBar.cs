@@ -14,13 +14,13 @@ public class SMPHPBar : MonoBehaviour
             curHp = SB.curHealth;
             // maxHp is read once, so later changes to MaxHealth do not rescale the bar.
             maxHp = SB.MaxHealth;
-            hpBar.value = (float)curHp / (float)maxHp;
+            hpBar.value = curHp / maxHp;
         }
 
         void Update()
         {
             curHp = SB.curHealth;
-            imsi = (float)curHp / (float)maxHp;
+            imsi = curHp / maxHp;
             // Eases toward the target. At 60 fps each frame closes about a sixth of the gap.
             hpBar.value = Mathf.Lerp(hpBar.value, imsi, Time.deltaTime * 10);
         }

@@ -16,14 +16,14 @@ public class SpinksHPBAR : MonoBehaviour
         curHp = cw.GetComponent<Spinks>().curHealth;
         // maxHp is read only once, so a later change to MaxHealth does not rescale the bar.
         maxHp = cw.GetComponent<Spinks>().MaxHealth;
-        hpBar.value = (float)curHp / (float)maxHp;
+        hpBar.value = curHp / maxHp;
     }
 
     // Update is called once per frame
     void Update()
     {
         curHp = cw.GetComponent<Spinks>().curHealth;
-        imsi = (float)curHp / (float)maxHp;
+        imsi = curHp / maxHp;
         HandleHp();
     }
 
