@@ -54,8 +54,7 @@ public class BasketballPenguin : MonoBehaviour
 
     public void GetScore()
     {
-        int n = basketballMode.score;
-        DialogueEditor.ConversationManager.Instance.SetInt("Score", n);
+        DialogueEditor.ConversationManager.Instance.SetInt("Score", basketballMode.score);
         // Only ever sets the flag to true; it is never cleared here.
         if (DataManager.instance._playerData.ContentsProgression.ContainsKey("BasketballAircon"))
                 DialogueEditor.ConversationManager.Instance.SetBool("AirconGet", true);

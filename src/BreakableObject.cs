@@ -59,8 +59,7 @@ public class BreakableObject : MonoBehaviour
     {
         if (dropItemWhenBreak)
         {
-            Transform temp = transform;
-            Instantiate(dropItem, temp.position, temp.rotation); 
+            Instantiate(dropItem, transform.position, transform.rotation); 
         }
         // The Invoke is scheduled before deactivating; it still fires on the inactive object,
         // which is what brings it back.

@@ -78,8 +78,7 @@ public class CyberCut : MonoBehaviour
         audio.clip = audioCyber;
         // Only language 0 overwrites the label; other languages keep the text already set on it.
         if(DataManager.instance._playerData.LanguageOption == 0){
-            string imsi = "I am a Cyber Warrior";
-            iamacyberwarrior.text = imsi;
+            iamacyberwarrior.text = "I am a Cyber Warrior";
         }
         UIText.SetActive(true);
         audio.Play();

@@ -23,8 +23,7 @@ public class EndingCredit : MonoBehaviour
         while (true)
         {
             progress += Time.fixedDeltaTime / 10f;
-            Vector2 thisPos = Vector2.Lerp(new Vector2(0, -1350),new Vector2(0,1350), progress);
-            rt.anchoredPosition = thisPos;
+            rt.anchoredPosition = Vector2.Lerp(new Vector2(0, -1350),new Vector2(0,1350), progress);
 
             if (progress >= 1)
             {

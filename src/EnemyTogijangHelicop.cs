@@ -95,8 +95,8 @@ public class EnemyTogijangHelicop : MonoBehaviour
         }
     }
     void Upcop()
-    {   Vector3 _distance =  transform.position;
-        Quaternion _quaternion = Quaternion.LookRotation(target.transform.position - _distance);
+    {
+        Quaternion _quaternion = Quaternion.LookRotation(target.transform.position - transform.position);
         // Slerp by 5 * deltaTime runs once every 4 seconds here, so this only nudges the facing
         // slightly.
         transform.rotation = Quaternion.Slerp(transform.rotation, _quaternion, 5f * Time.deltaTime);

@@ -41,7 +41,6 @@ public class EventsceneCameraMove : MonoBehaviour
         Vector3 targetPosition = targetPositions[eventNum].position;
         // moveSpeed is a per-frame fraction, so the motion eases out and depends on frame rate;
         // with 0.1, each frame covers 10% of the remaining gap.
-        Vector3 movedPosition = Vector3.Lerp(transform.position, targetPosition, moveSpeed);
-        transform.position = movedPosition;
+        transform.position = Vector3.Lerp(transform.position, targetPosition, moveSpeed);
     }
 }

@@ -24,8 +24,7 @@ public class FlyingKatanaROT : MonoBehaviour
         while (true)
         {
             progress += Time.deltaTime * 0.25f;
-            Vector3 thisPos = Vector3.Slerp(_originalPos, pos, progress);
-            transform.localPosition = thisPos;
+            transform.localPosition = Vector3.Slerp(_originalPos, pos, progress);
             if(progress >= 1)
             {
                 break;
@@ -49,8 +48,7 @@ public class FlyingKatanaROT : MonoBehaviour
         enemyBullet.enabled = true;
         shoot = true;
         Vector3 pp = StaticInfoholder.PlayerTransform.position;
-        Vector3 pos = transform.position;
-        Vector3 diff = pp - pos;
+        Vector3 diff = pp - transform.position;
         // Aims 4 units past the player's position at launch, so the sword overshoots. The target
         // is not updated in flight.
         pp += diff.normalized * 4;

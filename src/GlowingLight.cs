@@ -11,7 +11,6 @@ public class GlowingLight : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        MeshRenderer meshRenderer = GetComponent<MeshRenderer>();
         _mat = GetComponent<Light>();
         _mat.color = startColor;
     }

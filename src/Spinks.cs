@@ -215,10 +215,9 @@ public class Spinks : MonoBehaviour
         UIText.SetActive(true);
         yield return new WaitForSeconds(2f);
 
-        var cnt = quizProblem.Count;
         // The index is drawn over the count of problems, and quizAnswer must hold at least that
         // many entries.
-        int index = UnityEngine.Random.Range(0, cnt);
+        int index = UnityEngine.Random.Range(0, quizProblem.Count);
 
         UIText.GetComponentsInChildren<TextMeshProUGUI>()[0].SetText(quizProblem[index]);
         bool ans = quizAnswer[index];

@@ -33,9 +33,8 @@ public class StartBattleCyber : MonoBehaviour
 
     void RangeIn()
     {
-        var pos = transform.position;
         // Distance is measured from this trigger's position, not from the boss.
-        if ((player.transform.position - pos).magnitude > 40)
+        if ((player.transform.position - transform.position).magnitude > 40)
         {
             StartCoroutine(ExitFight());
         }

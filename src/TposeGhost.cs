@@ -28,8 +28,7 @@ public class TposeGhost : MonoBehaviour
          // At 0.25 per second the ghost crosses from sPos to ePos in 4 s, following them if they
          // move.
          progress += Time.fixedDeltaTime * 0.25f;
-         Vector3 a = Vector3.Lerp(sPos.position, ePos.position, progress);
-         t.position = a;
+         t.position = Vector3.Lerp(sPos.position, ePos.position, progress);
       
          if (progress >= 1f)
          {

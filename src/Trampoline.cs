@@ -16,8 +16,7 @@ public class Trampoline : MonoBehaviour
             _audioSource.Play();
             // Impulse along the pad's own up axis, so a tilted pad also pushes sideways; the
             // player object needs a Rigidbody.
-            Vector3 force = transform.up * this.force;
-            rb.AddForce(force, ForceMode.Impulse);
+            rb.AddForce(transform.up * force, ForceMode.Impulse);
         }
     }
 }
