@@ -13,13 +13,13 @@ public class BowlingEndTrigger : MonoBehaviour
         {
             // When bbung is set, the player is knocked sideways before the run ends.
             if (bbung) {
-                blowToSky(other);
+                knockSideways(other);
             }
             EndBowling();
         }
     }
 
-    private void blowToSky(Collider other)
+    private void knockSideways(Collider other)
     {
         Rigidbody rb = bowling.BowlingMode.playerRigid;
         Vector3 side = transform.TransformDirection(Vector3.right);

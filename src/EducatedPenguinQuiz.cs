@@ -19,8 +19,8 @@ public class EducatedPenguinQuiz : MonoBehaviour
                 DataManager.instance._playerData.ContentsProgression.Add("PenguinQuiz", 0);
             }
 
-            string collectAnswer = answersItemName[DataManager.instance._playerData.ContentsProgression["PenguinQuiz"]];
-            if (other.GetComponent<MyItemScript>().itemName == collectAnswer)
+            string correctAnswer = answersItemName[DataManager.instance._playerData.ContentsProgression["PenguinQuiz"]];
+            if (other.GetComponent<MyItemScript>().itemName == correctAnswer)
             {
                 edp.QuizAnswer();
                 DataManager.instance._playerData.ContentsProgression["PenguinQuiz"]++;

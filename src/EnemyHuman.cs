@@ -58,16 +58,16 @@ public class EnemyHuman : MonoBehaviour
     }
     void RangeIn(){
         //타겟을 향해 다가가기, 멈추기
-        Vector3 ypos = transform.position;
+        Vector3 myPos = transform.position;
         Vector3 targetPos = target.transform.position;
-        Vector3 vecTarget = (targetPos) - (ypos);
+        Vector3 vecTarget = (targetPos) - (myPos);
         // Distance is taken before y is flattened, so height difference counts toward the 20 and 1
         // unit limits.
         float distance = vecTarget.magnitude;
 
         // Only the look vector is flattened, so the turn is yaw only.
         vecTarget.y = 0;
-        ypos.y = 0;
+        myPos.y = 0;
         targetPos.y = 0;
 
         // Chasing pauses during an attack or a hit reaction.

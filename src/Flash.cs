@@ -25,14 +25,14 @@ public class Flash : MonoBehaviour
     IEnumerator EndingFlash()
     {
         float progress = 0;
-        Image Black = this.GetComponent<Image>();
+        Image overlay = this.GetComponent<Image>();
 
         while (true)
         {
             progress += Time.fixedDeltaTime / FadeTime;
             float Fade = Mathf.Lerp(0, 1, progress);
 
-            Black.color = new Color(1, 1, 1, Fade);
+            overlay.color = new Color(1, 1, 1, Fade);
 
             if (progress >= 1)
             {
@@ -56,7 +56,7 @@ public class Flash : MonoBehaviour
             progress += Time.fixedDeltaTime / FadeTime / 4f;
             float Fade = Mathf.Lerp(1, 0, progress);
 
-            Black.color = new Color(1, 1, 1, Fade);
+            overlay.color = new Color(1, 1, 1, Fade);
 
             if (progress >= 1)
             {

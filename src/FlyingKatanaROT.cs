@@ -47,17 +47,17 @@ public class FlyingKatanaROT : MonoBehaviour
         transform.parent = null;
         enemyBullet.enabled = true;
         shoot = true;
-        Vector3 pp = StaticInfoholder.PlayerTransform.position;
-        Vector3 diff = pp - transform.position;
+        Vector3 aimPoint = StaticInfoholder.PlayerTransform.position;
+        Vector3 diff = aimPoint - transform.position;
         // Aims 4 units past the player's position at launch, so the sword overshoots. The target
         // is not updated in flight.
-        pp += diff.normalized * 4;
+        aimPoint += diff.normalized * 4;
         float progress = 0;
         while (true)
         {
             progress += Time.fixedDeltaTime;
             // Moves at 30 units/s for 3 s, then lingers 3 s before being destroyed.
-            transform.position = Vector3.MoveTowards(transform.position, pp, 30 * Time.fixedDeltaTime);
+            transform.position = Vector3.MoveTowards(transform.position, aimPoint, 30 * Time.fixedDeltaTime);
 
             if (progress >= 3)
             {

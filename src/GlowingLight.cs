@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class GlowingLight : MonoBehaviour
 {
-    Light _mat;
+    Light _light;
     public float ChageSpeed;
     public Color startColor;
     bool rRevert;
@@ -11,8 +11,8 @@ public class GlowingLight : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        _mat = GetComponent<Light>();
-        _mat.color = startColor;
+        _light = GetComponent<Light>();
+        _light.color = startColor;
     }
 
     /// <summary>
@@ -21,7 +21,7 @@ public class GlowingLight : MonoBehaviour
     /// </summary>
     void Update()
     {
-        float r = _mat.color.r;
+        float r = _light.color.r;
         if (rRevert)
         {
             if(r <= 0)
@@ -41,7 +41,7 @@ public class GlowingLight : MonoBehaviour
             }
         }
 
-        float g = _mat.color.g;
+        float g = _light.color.g;
         if (gRevert)
         {
             g -= Time.deltaTime * ChageSpeed;
@@ -61,7 +61,7 @@ public class GlowingLight : MonoBehaviour
             }
         }
 
-        float b = _mat.color.b;
+        float b = _light.color.b;
         if (bRevert)
         {
             b -= Time.deltaTime * ChageSpeed;
@@ -83,7 +83,7 @@ public class GlowingLight : MonoBehaviour
 
 
         // The three-argument Color sets alpha to 1.
-        _mat.color = new Color(r,g,b);
+        _light.color = new Color(r,g,b);
 
     }
 }

@@ -171,27 +171,27 @@ public class IceAtelierPenguin : MonoBehaviour
         IceJungsan();
         int totalEmployee = 0;
         
-        if (DataManager.instance.itemManager.PlayerItemStacks.TryGetValue("PenguinContract", out int value1))
+        if (DataManager.instance.itemManager.PlayerItemStacks.TryGetValue("PenguinContract", out int penguinContracts))
         {
             // All contracts of each kind are used at once and converted into hired workers.
-            DataManager.instance.itemManager.ItemStackChange("PenguinContract", -value1);
+            DataManager.instance.itemManager.ItemStackChange("PenguinContract", -penguinContracts);
             if (!DataManager.instance._playerData.ContentsProgression.ContainsKey("PenguinContracted")) DataManager.instance._playerData.ContentsProgression.Add("PenguinContracted", 0);
-            DataManager.instance._playerData.ContentsProgression["PenguinContracted"] += value1;
-            totalEmployee += value1;
+            DataManager.instance._playerData.ContentsProgression["PenguinContracted"] += penguinContracts;
+            totalEmployee += penguinContracts;
         }
-        if (DataManager.instance.itemManager.PlayerItemStacks.TryGetValue("HumanContract", out int value2))
+        if (DataManager.instance.itemManager.PlayerItemStacks.TryGetValue("HumanContract", out int humanContracts))
         {
-            DataManager.instance.itemManager.ItemStackChange("HumanContract", -value2);
+            DataManager.instance.itemManager.ItemStackChange("HumanContract", -humanContracts);
             if (!DataManager.instance._playerData.ContentsProgression.ContainsKey("HumanContracted")) DataManager.instance._playerData.ContentsProgression.Add("HumanContracted", 0);
-            DataManager.instance._playerData.ContentsProgression["HumanContracted"] += value2;
-            totalEmployee += value2;
+            DataManager.instance._playerData.ContentsProgression["HumanContracted"] += humanContracts;
+            totalEmployee += humanContracts;
         }
-        if (DataManager.instance.itemManager.PlayerItemStacks.TryGetValue("FoxContract", out int value3))
+        if (DataManager.instance.itemManager.PlayerItemStacks.TryGetValue("FoxContract", out int foxContracts))
         {
-            DataManager.instance.itemManager.ItemStackChange("FoxContract", -value3);
+            DataManager.instance.itemManager.ItemStackChange("FoxContract", -foxContracts);
             if (!DataManager.instance._playerData.ContentsProgression.ContainsKey("FoxContracted")) DataManager.instance._playerData.ContentsProgression.Add("FoxContracted", 0);
-            DataManager.instance._playerData.ContentsProgression["FoxContracted"] += value3;   
-            totalEmployee += value3;
+            DataManager.instance._playerData.ContentsProgression["FoxContracted"] += foxContracts;   
+            totalEmployee += foxContracts;
         }
 
         if (!DataManager.instance._playerData.ContentsProgression.ContainsKey("TotalEmployee")) DataManager.instance._playerData.ContentsProgression.Add("TotalEmployee", 0);

@@ -17,9 +17,9 @@ public class IceShelfMaster : MonoBehaviour
         {
             ConversationManager.Instance.SetInt("Ice", value);
         }
-        if(DataManager.instance._playerData.ContentsProgression.TryGetValue("IceShelf", out int value1))
+        if(DataManager.instance._playerData.ContentsProgression.TryGetValue("IceShelf", out int shelfCount))
         {
-            ConversationManager.Instance.SetInt("IceShelves", value1);
+            ConversationManager.Instance.SetInt("IceShelves", shelfCount);
         }
         if(DataManager.instance._playerData.HaveClothes.ContainsKey("IceSuit"))
         {

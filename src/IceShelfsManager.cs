@@ -24,16 +24,16 @@ public class IceShelfsManager : MonoBehaviour
         {
             DataManager.instance._playerData.ContentsProgression.Add("IceShelf", 1);
         }
-        int go = DataManager.instance._playerData.ContentsProgression["IceShelf"];
+        int shelfCount = DataManager.instance._playerData.ContentsProgression["IceShelf"];
         // The count must not exceed ISI.Length, or the loop goes past the array.
-        for (int i = 0; i < go; i++)
+        for (int i = 0; i < shelfCount; i++)
         {
             ISI[i].gameObject.SetActive(true);
         }
         // With no conditioners recorded, every shelf is free.
         if (!DataManager.instance._playerData.ContentsProgression.ContainsKey("Air Conditioner"))
         {
-            RemainSpace = go * 5;
+            RemainSpace = shelfCount * 5;
             return;
         }
         // Each shelf holds five conditioners, so 3 shelves with 7 conditioners leave 15 - 7 = 8.

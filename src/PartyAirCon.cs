@@ -17,11 +17,11 @@ public class PartyAirCon : MonoBehaviour
             // passes find nothing to destroy.
             if (Input.GetKey(KeyCode.E))
             {
-                foreach (var humans in partyHumans)
+                foreach (var human in partyHumans)
                 {
-                    humans.GetComponent<NpcTalkMotion>().IdleReset();
-                    humans.GetComponent<NpcTalkMotion>().enabled = false;
-                    humans.GetComponent<EnemyHuman>().enabled = true;
+                    human.GetComponent<NpcTalkMotion>().IdleReset();
+                    human.GetComponent<NpcTalkMotion>().enabled = false;
+                    human.GetComponent<EnemyHuman>().enabled = true;
                 }
                 // Removing the talk and tooltip components stops the owner being talked to again
                 // once hostile.

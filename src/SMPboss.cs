@@ -80,10 +80,10 @@ public class SMPboss : MonoBehaviour
         Vector3 delta = player.transform.position - pos;
         // Distance is measured before y is flattened, so height difference alone can keep the boss
         // out of melee range.
-        var dGit = delta.magnitude;
+        var distance = delta.magnitude;
         
         delta.y = 0f;
-        if (dGit >= attackRange)
+        if (distance >= attackRange)
         {
             // A started pattern uses up this frame. Walking happens only when Pattern returns
             // false.

@@ -141,9 +141,9 @@ public class Sniper : MonoBehaviour
         _audioSource.Play();
         // The bullet travels along the main camera's forward but spawns at aimPos; pos is not
         // used.
-        var playerTransform = Camera.main.transform;
-        var pos = playerTransform.position;
-        var dir = playerTransform.forward;
+        var cameraTransform = Camera.main.transform;
+        var pos = cameraTransform.position;
+        var dir = cameraTransform.forward;
         var firePos = aimPos.transform.position;
         var create = Instantiate(bulletPrefab, firePos, Quaternion.identity);
         create.GetComponent<Rigidbody>().velocity = dir * 100.0f;

@@ -370,11 +370,11 @@ public class Spinks : MonoBehaviour
         {
             // The offset is -200..199 on z and -50..49 on x in world space, not relative to the
             // boss facing.
-            int x = UnityEngine.Random.Range(-200, 200);
-            int y = UnityEngine.Random.Range(-50, 50);
+            int zOffset = UnityEngine.Random.Range(-200, 200);
+            int xOffset = UnityEngine.Random.Range(-50, 50);
             var pos = gameObject.transform.position;
-            pos.z += x;
-            pos.x += y;
+            pos.z += zOffset;
+            pos.x += xOffset;
             var clonebullet = Instantiate(OneBan, pos, gameObject.transform.rotation);
             var ClonebulletRigid = clonebullet.GetComponent<Rigidbody>();
             ClonebulletRigid.velocity = transform.forward * 100f;

@@ -196,13 +196,13 @@ public class TogijangNpc : MonoBehaviour
     }
     void StartTogiKyoki()
     {
-        StartCoroutine(testeee());
+        StartCoroutine(SpawnFighters());
     }
     /// <summary>
     /// Spawns both fighters and puts them on layers 17 and 18. It then points each one at the other
     /// and rolls its health; which component is read depends on the fighter type.
     /// </summary>
-    IEnumerator testeee()
+    IEnumerator SpawnFighters()
     {
         oneFighter = Instantiate(figther[oneFigtherNum], oneFighterFloor.position, figther[oneFigtherNum].transform.rotation);
         twoFighter = Instantiate(figther[twoFigtherNum], twoFighterFloor.position, figther[twoFigtherNum].transform.rotation);
@@ -411,16 +411,16 @@ public class TogijangNpc : MonoBehaviour
         // Recomputes the preview payout as stake times odds, cut to an int: 33 at 1.55 gives
         // 51.15, shown as 51. The odds are applied as whole hundredths, so 100 at 2.35 gives
         // exactly 235; a stake that is not a number counts as 0.
-        double.TryParse(inputMoney.text, out double tep);
+        double.TryParse(inputMoney.text, out double payout);
         if (betTeam1)
         {
-            tep = tep * Math.Round(_1pProdict * 100) / 100;
+            payout = payout * Math.Round(_1pProdict * 100) / 100;
         }
         if (betTeam2)
         {
-            tep = tep * Math.Round(_2pProdict * 100) / 100;
+            payout = payout * Math.Round(_2pProdict * 100) / 100;
         }
-        winGetMoney = (int)tep;
+        winGetMoney = (int)payout;
         prodictMoney.text = winGetMoney.ToString();
     }
     public void OnClickBetting()

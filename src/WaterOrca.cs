@@ -35,9 +35,9 @@ public class WaterOrca : MonoBehaviour
     }
     public void Camchi()
     {
-        GameObject a = Instantiate(camchi, camchiPos.position, camchiPos.rotation);
+        GameObject instantCamchi = Instantiate(camchi, camchiPos.position, camchiPos.rotation);
         // Launched backwards at 15 units per second; the camchi prefab needs a Rigidbody.
-        a.GetComponent<Rigidbody>().velocity = transform.forward * -15f;
+        instantCamchi.GetComponent<Rigidbody>().velocity = transform.forward * -15f;
         cooldown = 0;
     }
 }

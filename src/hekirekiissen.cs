@@ -15,11 +15,11 @@ public class hekirekiissen : MonoBehaviour
 
     public float speed;
 
-    private float tt;
+    private float startTime;
 
     private void Start()
     {
-        tt = Time.time;
+        startTime = Time.time;
         // The crossfade and fog are delayed 5 seconds from start.
         Invoke("Motion", 5);
     }
@@ -30,7 +30,7 @@ public class hekirekiissen : MonoBehaviour
 
         // Stays true once passed, so the fog is switched off and movement continues on every later
         // frame.
-        if (Time.time - tt > seconds)
+        if (Time.time - startTime > seconds)
         {
             fog.SetActive(false);
             Sandevistan.enabled = true;

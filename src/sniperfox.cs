@@ -92,19 +92,19 @@ public class sniperfox : MonoBehaviour
         _isAttack = true;
 
         // A copy of the position, so lowering Y later does not move the player.
-        Vector3 target1 = new Vector3(target.transform.position.x, target.transform.position.y, target.transform.position.z);
+        Vector3 targetPos = target.transform.position;
 
         // The bullet uses bulletPos' old rotation; velocity set below gives its real direction.
         GameObject instantGunBullet = Instantiate(gunBullet, bulletPos.position, bulletPos.rotation);
-        bulletPos.transform.LookAt(target1);
+        bulletPos.transform.LookAt(targetPos);
         Rigidbody rigidGunBullet = instantGunBullet.GetComponent<Rigidbody>();
         // At 360 units per second the bullet can pass through thin colliders between physics
         // steps.
         rigidGunBullet.velocity = bulletPos.transform.forward * 360;
 
         // Flattened to this fox's height so it turns only around Y.
-        target1.y = transform.position.y;
-        transform.LookAt(target1);
+        targetPos.y = transform.position.y;
+        transform.LookAt(targetPos);
         _audio.clip = audioShot;
         _audio.Play();
 
