@@ -139,10 +139,8 @@ public class Sniper : MonoBehaviour
         _fireCoolDown = true;
         _audioSource.clip = _audioClips[1];
         _audioSource.Play();
-        // The bullet travels along the main camera's forward but spawns at aimPos; pos is not
-        // used.
+        // The bullet travels along the main camera's forward but spawns at aimPos.
         var cameraTransform = Camera.main.transform;
-        var pos = cameraTransform.position;
         var dir = cameraTransform.forward;
         var firePos = aimPos.transform.position;
         var create = Instantiate(bulletPrefab, firePos, Quaternion.identity);
